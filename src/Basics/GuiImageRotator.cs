@@ -1,0 +1,20 @@
+/*
+ * Rotates the RectTransform each Update by rotationVector times Time.fixedDeltaTime, looking the
+ * component up every frame.
+ */
+using UnityEngine;
+
+namespace RALNEVAN.Basics
+{
+	public class GuiImageRotator  : MonoBehaviour 
+	{
+
+
+		public Vector3 rotationVector = new Vector3(0,0,90);
+		
+		void Update () 
+		{
+			gameObject.GetComponent<RectTransform>().Rotate(rotationVector*Time.fixedDeltaTime);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace RALNEVAN.FTS
+{
+    public class GenericTrafficLight : RALNEVAN.Generic.GenericTrafficLightBase
+    {
+    }
+}

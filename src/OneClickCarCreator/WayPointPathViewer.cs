@@ -1,0 +1,12 @@
+/*
+ * Empty component with no behaviour of its own.
+ */
+using UnityEngine;
+
+namespace RALNEVAN.OneClickCarCreator
+{
+    public class WayPointPathViewer : MonoBehaviour
+    {
+
+    }
+}

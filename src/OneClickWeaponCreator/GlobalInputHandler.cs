@@ -1,0 +1,26 @@
+using UnityEngine;
+using RALNEVAN.SpecialInput;
+namespace RALNEVAN.OneClickWeaponCreator
+{
+	public class GlobalInputHandler: MonoBehaviour
+	{
+		public GlobalInputHandler()
+		{
+
+
+		}
+		
+		public static GlobalInputHandler Singleton; 
+		void Awake()
+		{
+
+		}
+		void Update()
+		{
+
+
+
+		}
+		
+	}
+}

@@ -1,0 +1,378 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using RALNEVAN.OneClickWeaponCreator;
+using RALNEVAN.SpecialInput;
+
+namespace RALNEVAN.OneClickWeaponCreator
+{
+    public class MainHUD : MonoBehaviour
+    {
+        public static MainHUD Singleton = null;
+
+        GenericCrosshair MainCrosshair;
+        Fadeable StrokeBG;
+        Fadeable BlackBG;
+
+        Text LifeText;
+        Text BulletText;
+        Text BasicMessage;
+        Text SecondaryMessage;
+
+        [HideInInspector]public Fadeable WaveBG;
+
+        float basicMessageCounter;
+        float basicMessageBlink;
+
+        float secondaryMessageCounter;
+        float secondaryMessageBlink;
+
+        Fadeable BulletTimeIdentifier;
+
+
+
+        // Use this for initialization
+        void Awake()
+        {
+            Singleton = this;
+            ConfigSaver.LoadIfNotExists();
+            MainCrosshair = GameObject.Find("MainCrosshair").GetComponent<GenericCrosshair>();
+            OptionsMenu = GameObject.Find("OptionsMenu");
+            if (OptionsMenu)
+            {
+                OptionsMenu.GetComponent<Canvas>().enabled=true;
+                OptionsMenu.gameObject.SetActive(false);
+            }
+
+			PlayerButtons=RALNEVAN.Basics.BasicFunctions.GetGameObjectInChildsByName(this.transform,"PlayerButtons");
+
+
+                if (RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "XSensitibitySlider"))
+                {
+                    XSensitibitySlider = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "XSensitibitySlider").GetComponent<UnityEngine.UI.Slider>();
+                    XSensitibitySlider.value = ConfigSaver.Singleton.parameters.actualXSensitibity;
+                }
+
+
+                if (RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "YSensitibitySlider"))
+                {
+                    YSensitibitySlider = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "YSensitibitySlider").GetComponent<UnityEngine.UI.Slider>();
+                    YSensitibitySlider.value = ConfigSaver.Singleton.parameters.actualYSensitibity;
+                }
+
+
+
+            RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.XSENSITIBITY = ConfigSaver.Singleton.parameters.actualXSensitibity;
+            RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.YSENSITIBITY = ConfigSaver.Singleton.parameters.actualYSensitibity;
+
+            LoadMissionTexts();
+            LoadScoreTexts();
+
+
+        }
+
+        void LoadScoreTexts()
+        {
+
+        }
+
+        void UpdateScoreTexts()
+        {
+
+            if (scoreHUDExists)
+            {
+               
+            }
+
+        }
+
+        public void SetScoreText(string t)
+        {
+            if (ScoreText)
+            {
+                ScoreText.text = t;
+            }
+        }
+
+        void LoadMissionTexts()
+        {
+
+        }
+
+        void UpdateMissionTexts()
+        {
+
+
+            
+
+
+        }
+
+        public void ShowMissionDescriptionText(string text, float time)
+        {
+
+        }
+
+        public void ShowMissionMinimalInformationText(string text, float time)
+        {
+
+        }
+
+        public void ShowMisisionSpecificInformationText(string text, float time)
+        {
+
+        }
+
+
+		private UnityEngine.GameObject OptionsMenu;
+
+        [HideInInspector]
+        public UnityEngine.GameObject PlayerButtons;
+
+        [HideInInspector]
+        public UnityEngine.GameObject CarButtons;
+
+        [HideInInspector]
+        public UnityEngine.GameObject AirButtons;
+
+
+            [HideInInspector]
+            public UnityEngine.UI.Slider XSensitibitySlider;
+            [HideInInspector]
+            public UnityEngine.UI.Slider YSensitibitySlider;
+
+        void HandleOptions()
+        {
+
+            if (Input.GetKeyDown(KeyCode.Escape)||RALNEVANCrossPlatformInputManager.GetButtonUp("Pause"))
+            {
+                if (GenericSceneConfiguration.PAUSE_MODE)
+                {
+
+                    if (SceneConnector.Singleton)
+                    {
+                        SceneConnector.Singleton.GoToMenu();
+                    }
+                    else
+                    {
+                        Debug.Log("NOTE: There is no SceneConnector");
+                    }
+                    GenericSceneConfiguration.PAUSE_MODE = false;
+
+                }
+                else
+                {
+
+                    GenericSceneConfiguration.PAUSE_MODE = true;
+                }
+
+				
+
+            }
+
+
+
+            
+
+            if(OptionsMenu){
+				OptionsMenu.gameObject.SetActive(GenericSceneConfiguration.PAUSE_MODE);
+			}
+
+
+
+
+
+
+
+
+            if (Input.GetKeyDown(KeyCode.R)||RALNEVANCrossPlatformInputManager.GetButtonUp("ReloadScene"))
+            {
+                if (SceneConnector.Singleton)
+                {
+                    SceneConnector.Singleton.GoToActualLevel();
+                }
+                else
+                {
+                    SceneConnector.JustReloadActualScene();
+                }
+
+
+            }
+
+            if (GenericSceneConfiguration.PAUSE_MODE)
+            {
+                if (Input.GetKeyDown(KeyCode.Return) || RALNEVANCrossPlatformInputManager.GetButtonUp("ContinueToGame"))
+                {
+                    Debug.Log("ContinueToGame");
+                    GenericSceneConfiguration.PAUSE_MODE = false;
+
+                }
+            }
+
+            if (GenericSceneConfiguration.PAUSE_MODE && RALNEVANCrossPlatformInputManager.GetButtonUp("BackToMenu"))
+            {
+                Debug.Log("BackToMenu");
+                GenericSceneConfiguration.PAUSE_MODE = false;
+                if (SceneConnector.Singleton)
+                {
+                    SceneConnector.Singleton.GoToMenu();
+                }
+                else
+                {
+                    Debug.Log("NOTE: There is no SceneConnector");
+                }
+            }
+
+
+
+
+            if (!MainCharacter.Singleton)
+            {
+                return;
+            }
+
+
+
+       
+
+
+                ConfigSaver.Singleton.parameters.actualXSensitibity = XSensitibitySlider.value;
+                ConfigSaver.Singleton.parameters.actualYSensitibity = YSensitibitySlider.value;
+
+                if(RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.XSENSITIBITY!= ConfigSaver.Singleton.parameters.actualXSensitibity|| RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.YSENSITIBITY!= ConfigSaver.Singleton.parameters.actualYSensitibity){
+
+                    RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.XSENSITIBITY= ConfigSaver.Singleton.parameters.actualXSensitibity;
+                    RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.YSENSITIBITY= ConfigSaver.Singleton.parameters.actualYSensitibity;
+                    ConfigSaver.Singleton.SaveConfig();
+
+                }
+
+
+
+
+           
+            
+
+        }
+
+
+        bool crosshairAllowed = true;
+        public bool CrosshairAllowed
+        {
+            set
+            {
+                crosshairAllowed = value;
+            }
+        }
+
+        bool missionHUDExists;
+        Text MissionDescriptionText;
+        RawImage MissionDescriptionBG;
+        Image MissionStartingButton;
+
+
+
+
+        Text MissionMinimalInformationText;
+        Text MisisionSpecificInformationText;
+
+        float MissionDescriptionTextTimer;
+        float MissionMinimalInformationTextTimer;
+        float MisisionSpecificInformationTextTimer;
+
+
+        bool scoreHUDExists;
+        Text ScoreText;
+
+ 
+
+        float timeBeforeAutoReloadSceneOnDead = 24;
+
+
+        public void NewStrike()
+        {
+
+            StrokeBG.fading = 1;
+
+
+        }
+
+        public void ShowBasicMessage(string text, float time)
+        {
+            basicMessageCounter = time;
+
+
+        }
+
+        public void ShowSecondaryMessage(string text, float time)
+        {
+            secondaryMessageCounter = time;
+            SecondaryMessage.text = text;
+
+        }
+
+        private void UpdateMessages()
+        {
+
+            BasicMessage.enabled = basicMessageCounter > 0 && basicMessageBlink > 0.25f;
+            basicMessageBlink += Time.deltaTime;
+            if (basicMessageBlink > 0.5f)
+            {
+                basicMessageBlink = 0;
+            }
+
+            if (basicMessageCounter <= 0)
+            {
+                basicMessageCounter = 0;
+            }
+            basicMessageCounter -= Time.deltaTime;
+
+
+
+            SecondaryMessage.enabled = secondaryMessageCounter > 0 && secondaryMessageBlink > 0.25f;
+            secondaryMessageBlink += Time.deltaTime;
+            if (secondaryMessageBlink > 0.5f)
+            {
+                secondaryMessageBlink = 0;
+            }
+
+            if (secondaryMessageCounter <= 0)
+            {
+                secondaryMessageCounter = 0;
+            }
+            secondaryMessageCounter -= Time.deltaTime;
+
+        }
+
+
+
+        void Update()
+        {
+            HandleOptions();
+            UpdateMissionTexts();
+            UpdateScoreTexts();
+
+
+
+            if (MainCharacter.Singleton)
+            {
+                bool thirdPersonCrosshair = true;
+
+                if (MainCharacter.Singleton && MainCharacter.Singleton.AimEnabled && !MainCharacter.Singleton.ThirdPersonCameraEnabled)
+                {
+                    thirdPersonCrosshair = false;
+                }
+
+                MainCrosshair.gameObject.SetActive(thirdPersonCrosshair && crosshairAllowed);
+            }
+        }
+
+
+
+
+
+
+    }
+
+
+}

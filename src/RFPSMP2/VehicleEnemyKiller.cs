@@ -1,0 +1,55 @@
+/*
+ * Handles solid and trigger hits on a vehicle part. Touching the player reports the parent
+ * ManageableVehicle as near, and touching an enemy kills it if the part moves fast enough.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using RALNEVAN.Generic;
+using RALNEVAN.OneClickWeaponCreator;
+using RALNEVAN.Basics;
+using RALNEVAN.OneClickCarCreator;
+using RALNEVAN.PACS;
+
+namespace RALNEVAN.RFPSMP2
+{
+    public class VehicleEnemyKiller : MonoBehaviour
+    {
+        private void OnCollisionEnter(Collision col)
+        {
+            DoOnColliderDetection(col.collider);
+        }
+
+        private void OnTriggerEnter(Collider col)
+		{
+            DoOnColliderDetection(col);
+    	}
+
+        private void DoOnColliderDetection(Collider col)
+        {
+            MainCharacter mc1 = col.gameObject.GetComponent<MainCharacter>();
+            if (mc1 && VehicleHandler.Singleton)
+            {
+                VehicleHandler.Singleton.NewVehicleNear(transform.parent.GetComponent<ManageableVehicle>());
+            }
+            else
+            {
+                GenericEnemyBase gas2 = col.gameObject.GetComponent<GenericEnemyBase>();
+                if (gas2)
+                {
+                    // Speed defaults to 100 when this object has no CarController, so such parts
+                    // kill on any hit. With a CarController, CurrentSpeed must exceed 1; a speed
+                    // of 0.5, for example, spares the enemy.
+                    float s = 100.0f;
+                    if (GetComponent<CarController>())
+                    {
+                        s = GetComponent<CarController>().CurrentSpeed;
+                    }
+                    if (s > 1)
+                    {
+                        gas2.Kill(null, transform.position, transform.position, 100, true);
+                    }
+                }
+            }
+        }
+    }
+}
