@@ -1,0 +1,141 @@
+// Stand-in for Unity's Transform: a real parent/child hierarchy with local and world position, rotation and scale.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform parent_;
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        public Transform parent { get => parent_; set => SetParent(value, true); }
+        public Transform root { get { Transform t = this; while (t.parent_ != null) t = t.parent_; return t; } }
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+        public bool hasChanged { get; set; }
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
+            parent_?.children.Remove(this);
+            parent_ = p;
+            p?.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = pos; rotation = rot;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            Engine.SyncHierarchy(gameObject);
+        }
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+
+        public Vector3 position
+        {
+            get => parent_ == null ? localPosition : parent_.TransformPoint(localPosition);
+            set => localPosition = parent_ == null ? value : parent_.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => parent_ == null ? localRotation : parent_.rotation * localRotation;
+            set => localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value;
+        }
+        public Vector3 lossyScale => parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale);
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, p);
+            return parent_ == null ? local : parent_.TransformPoint(local);
+        }
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 inParent = parent_ == null ? p : parent_.InverseTransformPoint(p);
+            Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
+            return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
+        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
+
+        public void Translate(Vector3 t) => Translate(t, Space.Self);
+        public void Translate(Vector3 t, Space space) => position += space == Space.Self ? TransformDirection(t) : t;
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
+        public void Translate(Vector3 t, Transform relativeTo) => position += relativeTo != null ? relativeTo.TransformDirection(t) : t;
+
+        public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
+        public void Rotate(Vector3 euler, Space space)
+        {
+            Quaternion q = Quaternion.Euler(euler);
+            if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
+        public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
+        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
+        public void Rotate(Vector3 axis, float angle, Space space)
+        {
+            if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
+        public void LookAt(Vector3 point) => LookAt(point, Vector3.up);
+        public void LookAt(Vector3 point, Vector3 worldUp)
+        {
+            Vector3 d = point - position;
+            if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
+        }
+
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string part in path.Split('/'))
+            {
+                t = t.children.FirstOrDefault(c => !c.destroyed && c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+        public Transform FindChild(string path) => Find(path);
+        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parent_) if (t == p) return true; return false; }
+        public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null, true); }
+        public int GetSiblingIndex() => parent_ == null ? 0 : parent_.children.IndexOf(this);
+        public void SetSiblingIndex(int index) { if (parent_ == null) return; parent_.children.Remove(this); parent_.children.Insert(Mathf.Clamp(index, 0, parent_.children.Count), this); }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+    }
+}
