@@ -39,7 +39,7 @@ namespace UnityEngine
             Objects.Clear(); Components.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             scenes.Clear(); Errors.Clear();
             suspend = 0; pendingScene = -1; ActiveScene = -1; inFrame = false; fixedAccumulator = 0; QuitRequested = false;
-            Time.Reset(); Input.Reset(); Random.InitState(1); PlayerPrefs.Reset(); Physics.Reset(); QualitySettings.Reset(); RenderSettings.Reset();
+            Time.Reset(); Input.Reset(); Resources.Reset(); Random.InitState(1); PlayerPrefs.Reset(); Physics.Reset(); QualitySettings.Reset(); RenderSettings.Reset();
         }
 
         public static void LoadScene(string name)
@@ -77,6 +77,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in behaviours.ToList()) if (Runnable(mb) && mb.started) Call(mb, "Update");
             if (uiEvents != null) Quietly(uiEvents);
+            foreach (AI.NavMeshAgent agent in Components.OfType<AI.NavMeshAgent>().Where(a => a.isActiveAndEnabled).ToList()) agent.Step(Time.deltaTime);
             RunInvokes();
             Resume(c => c.Waiting == null || (c.Waiting is WaitForSeconds w && Time.time >= c.ResumeAt)
                 || (c.Waiting is WaitForSecondsRealtime && Time.unscaledTime >= c.ResumeAt)

@@ -284,6 +284,15 @@ namespace UnityEngine
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
+        /// <summary>Smooth value noise in 0..1 (a plain lattice noise, not Unity's exact table).</summary>
+        public static float PerlinNoise(float x, float y)
+        {
+            int xi = FloorToInt(x), yi = FloorToInt(y);
+            float fx = x - xi, fy = y - yi;
+            float Hash(int a, int b) { int h = a * 374761393 + b * 668265263; h = (h ^ (h >> 13)) * 1274126177; return ((h ^ (h >> 16)) & 0xffff) / 65535f; }
+            float sx = fx * fx * (3 - 2 * fx), sy = fy * fy * (3 - 2 * fy);
+            return Lerp(Lerp(Hash(xi, yi), Hash(xi + 1, yi), sx), Lerp(Hash(xi, yi + 1), Hash(xi + 1, yi + 1), sx), sy);
+        }
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);

@@ -35,6 +35,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
+        public static void DestroyObject(Object obj) => Engine.Destroy(obj, 0f);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -51,7 +52,14 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Engine.FindObjects(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type).ToArray();
+        /// <summary>The array is of the asked type, so that `as T[]` works as in Unity.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = Engine.FindObjects(type).ToList();
+            var array = (Object[])Array.CreateInstance(type, found.Count);
+            for (int i = 0; i < found.Count; i++) array[i] = found[i];
+            return array;
+        }
     }
 
     public sealed class GameObject : Object
@@ -66,13 +74,25 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             objectName = name;
-            transform_ = new Transform();
+            transform_ = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             Attach(transform_);
             Engine.Register(this);
-            foreach (Type t in components) AddComponent(t);
+            foreach (Type t in components) if (t != typeof(RectTransform)) AddComponent(t);
         }
 
         internal void Attach(Component c) { c.gameObject_ = this; components.Add(c); }
+
+        /// <summary>UI components live on a RectTransform, as in Unity: the plain Transform is swapped for one.</summary>
+        void UseRectTransform()
+        {
+            if (transform_ is RectTransform) return;
+            var rect = new RectTransform { localPosition = transform_.localPosition, localRotation = transform_.localRotation, localScale = transform_.localScale };
+            rect.gameObject_ = this;
+            components[components.IndexOf(transform_)] = rect;
+            transform_.ReplaceWith(rect);
+            transform_.destroyed = true;
+            transform_ = rect;
+        }
 
         public Transform transform => transform_;
         public GameObject gameObject => this;
@@ -94,6 +114,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            if (typeof(UI.Graphic).IsAssignableFrom(type) || type == typeof(Canvas)) UseRectTransform();
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             Engine.ComponentAdded(c);

@@ -129,6 +129,14 @@ namespace UnityEngine
         internal override Bounds LocalBox => (sharedMesh ?? GetComponent<MeshFilter>()?.sharedMesh)?.bounds ?? new Bounds(Vector3.zero, Vector3.one);
     }
 
+    /// <summary>A wheel: its collider box only; no suspension or tyre model.</summary>
+    public class WheelCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        internal override Bounds LocalBox => new Bounds(center, new Vector3(0.2f, radius * 2f, radius * 2f));
+    }
+
     public class CharacterController : Collider
     {
         float fallSpeed;
@@ -201,6 +209,7 @@ namespace UnityEngine
         public RigidbodyInterpolation interpolation { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
         public Vector3 centerOfMass { get; set; }
+        public Vector3 inertiaTensor { get; set; } = Vector3.one;
         public Vector3 worldCenterOfMass => transform.TransformPoint(centerOfMass);
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }

@@ -30,6 +30,13 @@ namespace UnityEngine
     public class Texture : Object { public int width { get; set; } = 1; public int height { get; set; } = 1; }
     public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
 
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite { texture = texture, rect = rect };
+    }
+
     public class Material : Object
     {
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
@@ -43,6 +50,7 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { if (name == "_Color") color = value; else properties[name] = value; }
         public Color GetColor(string name) => name == "_Color" ? color : properties.TryGetValue(name, out object v) ? (Color)v : Color.white;
         public void SetFloat(string name, float value) => properties[name] = value;
+        public void SetTextureOffset(string name, Vector2 offset) { if (name == "_MainTex") mainTextureOffset = offset; else properties[name + "_ST"] = offset; }
         public float GetFloat(string name) => properties.TryGetValue(name, out object v) ? (float)v : 0f;
         public bool HasProperty(string name) => name == "_Color" || name == "_MainTex" || properties.ContainsKey(name);
     }
@@ -53,7 +61,7 @@ namespace UnityEngine
         Material[] instanced;
         public bool enabled { get; set; } = true;
         public bool isVisible => enabled && gameObject.activeInHierarchy;
-        public bool castShadows { get; set; } = true;
+        public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
         public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set => sharedMaterials = new[] { value }; }
         public Material[] sharedMaterials { get => shared; set { shared = value ?? new Material[0]; instanced = null; } }
@@ -79,6 +87,67 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
+    public class TrailRenderer : Renderer { public float time { get; set; } = 5f; }
+
+    public enum LightShadows { None, Hard, Soft }
+    public class Light : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+        public LightShadows shadows { get; set; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        /// <summary>The first enabled camera tagged MainCamera.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (Object o in FindObjectsOfType(typeof(Camera)))
+                    if (o is Camera c && c.enabled && c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            var dir = new Vector3((p.x / Screen.width - 0.5f) * 2f * t * Screen.width / Screen.height, (p.y / Screen.height - 0.5f) * 2f * t, 1f);
+            return new Ray(transform.position, transform.TransformDirection(dir));
+        }
+    }
+
+    public class Terrain : Behaviour
+    {
+        public float treeDistance { get; set; } = 5000f;
+        public float treeBillboardDistance { get; set; } = 50f;
+        public float heightmapPixelError { get; set; } = 5f;
+        public float detailObjectDistance { get; set; } = 80f;
+        public float detailObjectDensity { get; set; } = 1f;
+    }
+
+    /// <summary>Legacy GUI texture: holds its texture, colour and screen rectangle.</summary>
+    public class GUITexture : Behaviour
+    {
+        public Texture texture { get; set; }
+        public Color color { get; set; } = Color.gray;
+        public Rect pixelInset { get; set; }
+    }
+
+    /// <summary>Legacy particle emitter: counts the time it has been simulated.</summary>
+    public class ParticleEmitter : Component
+    {
+        public bool emit { get; set; } = true;
+        public float SimulatedTime { get; private set; }
+        public void Simulate(float deltaTime) { SimulatedTime += deltaTime; }
+    }
+
+    public static class GUI { public static void DrawTexture(Rect position, Texture image) { } }
+    public static class Gizmos { public static void DrawLine(Vector3 from, Vector3 to) { } }
+
+    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
 
     public static class RenderSettings
     {
@@ -86,7 +155,14 @@ namespace UnityEngine
         public static bool fog { get; set; }
         public static float fogDensity { get; set; } = 0.01f;
         public static Color fogColor { get; set; } = Color.gray;
+        public static float ambientIntensity { get; set; } = 1f;
+        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
         public static Material skybox { get; set; }
-        internal static void Reset() { ambientLight = new Color(0.2f, 0.2f, 0.2f); fog = false; fogDensity = 0.01f; fogColor = Color.gray; skybox = null; }
+        internal static void Reset() { ambientLight = new Color(0.2f, 0.2f, 0.2f); ambientIntensity = 1f; fog = false; fogDensity = 0.01f; fogColor = Color.gray; fogMode = FogMode.ExponentialSquared; skybox = null; }
     }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }

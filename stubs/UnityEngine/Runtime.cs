@@ -191,6 +191,9 @@ namespace UnityEngine
         public static bool anyKey => states.Values.Any(s => s.held);
         public static bool anyKeyDown => states.Values.Any(s => s.down == frame);
         public static Vector3 mousePosition { get; set; }
+        public static int touchCount => 0;
+        public static Touch[] touches => new Touch[0];
+        public static Gyroscope gyro { get; } = new Gyroscope();
 
         /// <summary>Axes set by the host; Horizontal and Vertical also follow the arrow and WASD keys as Unity's default input does.</summary>
         public static float GetAxis(string axis)
@@ -201,6 +204,34 @@ namespace UnityEngine
             return 0f;
         }
         public static float GetAxisRaw(string axis) => GetAxis(axis);
+    }
+
+    public struct Touch { public Vector2 position { get; set; } }
+    public class Gyroscope { public bool enabled { get; set; } }
+
+    public enum CursorLockMode { None, Locked, Confined }
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal int startFrame = Time.frameCount;
+        public bool isDone => Time.frameCount > startFrame;
+        public float progress => isDone ? 1f : 0f;
+    }
+
+    public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
+
+    /// <summary>Resources: what the host registered under a path.</summary>
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        public static void Add(string path, Object asset) => assets[path] = asset;
+        public static ResourceRequest LoadAsync(string path) => new ResourceRequest { asset = assets.TryGetValue(path, out Object a) ? a : null };
+        internal static void Reset() => assets.Clear();
     }
 
     public enum KeyCode
@@ -255,6 +286,7 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; }
         public static float dpi => 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
         public static bool lockCursor { get; set; }
     }
 }

@@ -14,5 +14,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene { buildIndex = Engine.ActiveScene, name = Application.loadedLevelName };
         public static void LoadScene(string name) => Engine.LoadScene(name);
         public static void LoadScene(int index) => Engine.LoadScene(index);
+        public static AsyncOperation LoadSceneAsync(string name) { Engine.LoadScene(name); return new AsyncOperation(); }
     }
 }

@@ -22,6 +22,14 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public bool hasChanged { get; set; }
 
+        internal void ReplaceWith(Transform other)
+        {
+            other.parent_ = parent_;
+            if (parent_ != null) parent_.children[parent_.children.IndexOf(this)] = other;
+            foreach (Transform c in children) { c.parent_ = other; other.children.Add(c); }
+            children.Clear();
+        }
+
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -137,5 +145,11 @@ namespace UnityEngine
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+        public void GetLocalCorners(Vector3[] corners)
+        {
+            Rect r = rect;
+            corners[0] = new Vector3(r.xMin, r.yMin, 0); corners[1] = new Vector3(r.xMin, r.yMax, 0);
+            corners[2] = new Vector3(r.xMax, r.yMax, 0); corners[3] = new Vector3(r.xMax, r.yMin, 0);
+        }
     }
 }

@@ -29,8 +29,15 @@ namespace UnityEngine.Events
 
 namespace UnityEngine
 {
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAlignment { Left, Center, Right }
+
+    public class Canvas : Behaviour { }
+
     public class TextMesh : Component
     {
+        public TextAnchor anchor { get; set; }
+        public TextAlignment alignment { get; set; }
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
@@ -43,7 +50,12 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
+        public RectTransform rectTransform => transform as RectTransform;
     }
+
+    public class Image : Graphic { public Sprite sprite { get; set; } }
+    public class RawImage : Graphic { public Texture texture { get; set; } }
+    public class Slider : Selectable { public float value { get; set; } }
 
     public class Text : Graphic
     {
