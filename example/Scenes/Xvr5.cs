@@ -28,6 +28,23 @@ namespace Example
             wall.isTrigger = true;
             wall.size = new Vector3(200, 20, 4);
             limit.AddComponent<XWorldLimit>();
+
+            // the parts of the game, each in its own file (Xvr5.<Part>.cs)
+            Xvr5Player();
+            Xvr5Enemies();
+            Xvr5Traffic();
+            Xvr5Pedestrians();
+            Xvr5Vehicles();
+            Xvr5Missions();
+            Xvr5World();
         }
+
+        static partial void Xvr5Player();
+        static partial void Xvr5Enemies();
+        static partial void Xvr5Traffic();
+        static partial void Xvr5Pedestrians();
+        static partial void Xvr5Vehicles();
+        static partial void Xvr5Missions();
+        static partial void Xvr5World();
     }
 }

@@ -19,5 +19,6 @@ namespace RALNEVAN.FTS
         public static string TRAFFIC_VEHICLES_HANDLER_NAME = "TrafficVehicleHandler";
 
         public static string NOT_DEFINED = "NOT_DEFINED";
+        public static Vector3 TOO_FAR_POSITION = RALNEVAN.Basics.BasicDefines.TOO_FAR_POSITION;
     }
 }

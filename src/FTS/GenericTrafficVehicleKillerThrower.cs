@@ -34,7 +34,7 @@ namespace RALNEVAN.FTS
             {
                 return;
             }
-            bool mouse_pressed = false;
+            bool mouse_pressed = SpecialInput.RALNEVANCrossPlatformInputManager.GetButtonUp("ShootButton");
             if (mouse_pressed)
             {
                 Vector3 direction = this.transform.forward;

@@ -29,8 +29,8 @@ namespace RALNEVAN.FTS {
 				GENERIC_TRAFFIC_VEHICLE_POOL_INDEX ++;
 				basePrefab = bp;
 
-				Transform containerTransform = BasicFunctions.CreateContainerIfNotExists(BasicDefines.TRAFFIC_VEHICLES_CONTAINER_NAME).transform;
-				Transform containerTransformpool = BasicFunctions.CreateContainerIfNotExists(basePrefab.gameObject.name + "_Pool_" + GENERIC_TRAFFIC_VEHICLE_POOL_INDEX.ToString()).transform;
+				Transform containerTransform = RALNEVAN.Basics.BasicFunctions.CreateContainerIfNotExists(BasicDefines.TRAFFIC_VEHICLES_CONTAINER_NAME).transform;
+				Transform containerTransformpool = RALNEVAN.Basics.BasicFunctions.CreateContainerIfNotExists(basePrefab.gameObject.name + "_Pool_" + GENERIC_TRAFFIC_VEHICLE_POOL_INDEX.ToString()).transform;
 				containerTransformpool.parent = containerTransform;
 							
 				if (TrafficVehicleHandler.Singleton)

@@ -55,6 +55,9 @@ namespace RALNEVAN.FTS {
 		
 		public void Awake()
 		{
+			CalculateTrafficVehiclePathPointList();
+			CachePositionsAndDistances();
+			numPoints = TrafficVehiclePathPointList.Count;
 			enabled = false;
 		}
 		

@@ -14,7 +14,7 @@ namespace RALNEVAN.FTS {
 		protected override void AwakeExtended()
 		{
 			gameObject.AddComponent<GenericObject>();
-			BasicFunctions.SetIgnoreRaycastLayer(gameObject);
+			RALNEVAN.Basics.BasicFunctions.SetIgnoreRaycastLayer(gameObject);
 		}
 	}
 }

@@ -163,7 +163,7 @@ namespace RALNEVAN.FTS
                 }
             }
 
-            Vector3 centroid = BasicFunctions.GetCentroid(trafficVehiclePathPointTransformList);
+            Vector3 centroid = RALNEVAN.Basics.BasicFunctions.GetCentroid(trafficVehiclePathPointTransformList);
             if (!centroid.Equals(lastCentroid))
             {
                 lastCentroid = centroid;

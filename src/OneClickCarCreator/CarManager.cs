@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using RALNEVAN.Basics;
-using RALNEVAN.Localization;
 using RALNEVAN.SpecialInput;
 using System.Collections.Generic;
 using System.Linq;

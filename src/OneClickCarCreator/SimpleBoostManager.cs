@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using RALNEVAN.Localization;
 using RALNEVAN.SpecialInput;
 
 using RALNEVAN.Generic;

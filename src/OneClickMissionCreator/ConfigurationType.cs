@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RALNEVAN.ObserversCreator;
 using RALNEVAN;
 using RALNEVAN.Generic;
 

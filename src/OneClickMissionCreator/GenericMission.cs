@@ -97,7 +97,7 @@ namespace RALNEVAN.OneClickMissionCreator
                 return;
             }
 
-            if (BasicFunctions.GetIsMainCharacter(col.name))
+            if (RALNEVAN.Basics.BasicFunctions.GetIsMainCharacter(col.name))
             {
                 if (missionEnabled == true)
                 {

@@ -32,6 +32,7 @@ namespace RALNEVAN.OneClickMissionCreator
         List<Vector3> enemyListBasePosition = new List<Vector3>();
         List<Vector3> crowdListBasePosition = new List<Vector3>();
 
+        Mission_KillSomeone.cOwnState ownState = Mission_KillSomeone.cOwnState.putEnemies;
         float counterBeforeRealFinish = 4.0f;
 
         //-------------------------------------------------
@@ -41,7 +42,7 @@ namespace RALNEVAN.OneClickMissionCreator
             //We need to save the base position of each enemy, because they must be removed at the start
             //inactive, and then try in some areas
 
-            GameObject missionsStuff = BasicFunctions.CreateContainerIfNotExists("_MISSIONS_STUFF");
+            GameObject missionsStuff = RALNEVAN.Basics.BasicFunctions.CreateContainerIfNotExists("_MISSIONS_STUFF");
 
             for (int i = 0; i < enemyList.Count; ++i)
             {

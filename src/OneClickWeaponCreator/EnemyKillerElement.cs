@@ -32,7 +32,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 
             if (mc)
             {
-                if (mc.AIType == EAIType.MAIN_AI || allowAIKilling)
+                if (mc.AIType == MainCharacter.cAIType.noAI || allowAIKilling)
                     mc.ReceiveAttack(damageWhenAttack * BasicFunctions.GetDifficultyMultiplier(), 
                                  "EnemyKillerElement: " + this.gameObject.name + " -> OnTriggerEnter");
             }

@@ -3,7 +3,6 @@ namespace RALNEVAN.OneClickWeaponCreator
     using UnityEngine;
     using System.Collections.Generic;
     using UnityEngine.AI;
-    using RALNEVAN.Audio;
     using RALNEVAN.Generic;
     using RALNEVAN.Basics;
 

@@ -114,7 +114,7 @@ namespace RALNEVAN.OneClickWeaponCreator {
 			Vector3 direction = (transform.position - lastPosition).normalized + 0.001f * Vector3.up;
 			Ray ray = new Ray(lastPosition, direction);
 			RaycastHit hit;
-			if (Physics.Raycast (ray, out hit, direction.magnitude)) {
+			if (Physics.Raycast (ray, out hit, Vector3.Distance(lastPosition, transform.position)) && !hit.collider.GetComponent<GenericPhyBullet>()) {	//the ray spans the whole step, so it reaches this bullet too
 				if (MainCharacter.Singleton) {
 					MainCharacter.Singleton.CatchBulletHit(hit);
 					lifeTime = 0;
@@ -132,7 +132,6 @@ namespace RALNEVAN.OneClickWeaponCreator {
 		
 		void FixedUpdate () {
 			transform.forward = (transform.position - lastPosition).normalized + 0.001f * Vector3.up; //last element is for avoid null direction
-			lastPosition = transform.position;
 			ThrowRay();
 			
 			GetComponent<TrailRenderer>().enabled = (MainCharacter.Singleton && MainCharacter.Singleton.GetBulletTimeEnabled());

@@ -7,7 +7,6 @@
 using UnityEngine;
 using RALNEVAN.Basics;
 using RALNEVAN.Generic;
-using StringExtensions;
 using RALNEVAN.SpecialInput;
 
 namespace RALNEVAN.OneClickWeaponCreator{

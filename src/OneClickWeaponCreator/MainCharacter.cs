@@ -632,6 +632,12 @@ namespace RALNEVAN.OneClickWeaponCreator
 
 		private void UpdateMainMeshLocalPosition()
 		{
+			//the sway asked by the movement this frame fades back to rest
+			mainMeshActualRotation = Vector3.Lerp( mainMeshActualRotation, mainMeshTargetRotation, 5 * Time.deltaTime );
+			mainMeshTargetRotation = Vector3.zero;
+
+			MainMesh.transform.localPosition = WeaponPosition + splineForRecoilPosition.GetActualPoint();
+			MainMesh.transform.localRotation = mainMeshBaseRotation * Quaternion.Euler( mainMeshActualRotation + splineForRecoilRotation.GetActualPoint() );
 		}
 
         private void DisableAllShadows( Transform src )
@@ -909,10 +915,27 @@ namespace RALNEVAN.OneClickWeaponCreator
 
 			CharacterRigidBody = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "CharacterRigidBody").gameObject;
 
+			MainMesh = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "MainMesh").gameObject;
+			meshAnimation = MainMesh.GetComponent<Animation>();
+			WeaponBase_Rifle = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "WeaponBase_Rifle").gameObject;
+			WeaponBase_BasicGun = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "WeaponBase_BasicGun").gameObject;
+			WeaponBase_ShotGun = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "WeaponBase_ShotGun").gameObject;
+			WeaponBase_MachineGun = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "WeaponBase_MachineGun").gameObject;
+			WeaponBase_Bazooka = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "WeaponBase_Bazooka").gameObject;
+			Bullet = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "Bullet").gameObject;
+			FlashOne = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "FlashOne").gameObject;
+			MeshToTexturize = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "MeshToTexturize").gameObject;
+			WeapongLight = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "WeapongLight").GetComponent<Light>();
+			baseWeapongLightIntensity = WeapongLight.intensity;
+			spotlight = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "Spotlight").GetComponent<Light>();
+
             TestIfPostProcessAreAsignedToCamera();
         }
 		private void LoadMainMeshMovementHandle()
 		{
+			mainMeshBaseRotation = MainMesh.transform.localRotation;
+			WeaponPosition = MainMesh.transform.localPosition;
+			weaponBasePositionY = WeaponPosition.y;
 		}
 
         private void UpdateInputVariables()
@@ -1123,6 +1146,11 @@ namespace RALNEVAN.OneClickWeaponCreator
 		}
         private void UpdateLights()
         {
+            WeapongLight.enabled = lightShowingCounter > 0;
+            WeapongLight.intensity = baseWeapongLightIntensity * weaponLightIntensityMultiplier;
+            WeapongLight.shadows = weapongLightShadowsEnabled ? LightShadows.Hard : LightShadows.None;
+
+            lightShowingCounter -= Time.deltaTime;
         }
         
 
@@ -1191,14 +1219,51 @@ namespace RALNEVAN.OneClickWeaponCreator
 
         private void GoToActualGuardState()
         {
+            GoToActualGuardAnimation();
+
+            switch( GetActualWeapon().weaponType )
+            {
+                case GenericWeapon.WeaponType.machinegun:
+                weaponState = WeaponState.machinegun_guard;
+                break;
+                case GenericWeapon.WeaponType.bazooka:
+                weaponState = WeaponState.bazooka_guard;
+                break;
+                default:
+                weaponState = WeaponState.rifle_guard;
+                break;
+            }
         }
 
 		private void GoToActualGuardAnimation()
 		{
+			actionSufix = GUARD_ANIMATION_SUFIX;
+
+			switch( GetActualWeapon().weaponType )
+			{
+				case GenericWeapon.WeaponType.machinegun:
+				actualAnimationName = MACHINEGUN_NAME;
+				break;
+				case GenericWeapon.WeaponType.bazooka:
+				actualAnimationName = BAZOOKA_NAME;
+				break;
+				default:
+				actualAnimationName = RIFLE_NAME;
+				break;
+			}
+
+			EnableOrDisableRenderers();
 		}
 
         private void TakeWeapon()
         {
+            WeaponPosition.y += GetHideLeaveWeaponSpeed() * Time.deltaTime;
+
+            if( WeaponPosition.y >= weaponBasePositionY )
+            {
+                WeaponPosition.y = weaponBasePositionY;
+                GoToActualGuardState();
+            }
         }
 
         private float GetHideLeaveWeaponSpeed()
@@ -1874,6 +1939,10 @@ namespace RALNEVAN.OneClickWeaponCreator
         //-------------------------------------------------------------
         private void CreateWeapons()
         {
+            for( int i = 0; i < weaponPrefabList.Count; i++ )
+            {
+                weaponList.Add( Instantiate( weaponPrefabList[i], PlayerAim ) );
+            }
         }
 
         //------------------------------------------------
@@ -1881,6 +1950,11 @@ namespace RALNEVAN.OneClickWeaponCreator
         //------------------------------------------------
         private void HandleSpotlight()
         {
+            //the spotlight is only on in night scenes
+            if( GenericSceneConfiguration.Singleton )
+            {
+                SetSpotLightState( GenericSceneConfiguration.Singleton.NightScene );
+            }
         }
 
 		public void SetSpotLightState( bool sps )
@@ -2046,7 +2120,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 
         private string GetSelectedWeaponName()
         {
-            return string.Empty;
+            return weaponList[selectedWeapon].weaponName;
         }
 
 		public void SetSelectedWeapon( int weapon, int actualBullets )
@@ -2078,15 +2152,17 @@ namespace RALNEVAN.OneClickWeaponCreator
 		}
         public int GetActualWeaponActualBullets()
         {
-            return 0;
+            return weaponList[selectedWeapon].ActualBullets;
         }
         public int GetActualWeaponBulletsPerShoot()
         {
-            return 0;
+            //an empty magazine shoots nothing (AI soldiers never run dry)
+            if( !AIEnabled && weaponList[selectedWeapon].GetWeNeedAmmo() ) return 0;
+            return weaponList[selectedWeapon].BulletsPerShoot;
         }
         public int GetActualWeaponMaxBullets()
         {
-            return 0;
+            return weaponList[selectedWeapon].MaxBullets;
         }
 
 		private float GetActualWeaponDamage()
@@ -2100,7 +2176,7 @@ namespace RALNEVAN.OneClickWeaponCreator
         }
         public float GetActualWeaponRecoilSpeed()
         {
-            return 0;
+            return weaponList[selectedWeapon].RecoilSpeed;
         }
 
         public Transform GetActualWeaponLaunchZone()
@@ -2150,6 +2226,10 @@ namespace RALNEVAN.OneClickWeaponCreator
 
         private void TestIfWeHaveAmmoToShowTheMessage()
         {
+            if( !AIEnabled && GetActualWeaponIsAWeapon() && GetActualWeapon().GetWeNeedAmmo() )
+            {
+                BasicFunctions.ShowBasicMessage( "NO AMMO!", 2 );
+            }
         }
 
 
@@ -2158,9 +2238,37 @@ namespace RALNEVAN.OneClickWeaponCreator
         //-------------------------------------------------------------
         private void CreatePhyMisils()
         {
+            for( int i = 0; i < GenericPhyMisil.MAX_MISIL_NUMBER; i++ )
+            {
+                GameObject misil = (GameObject)Instantiate( genericMisil );
+                misil.transform.parent = misilsContainer.transform;
+                misil.SetActive( true );
+                misilList.Add( misil );
+            }
         }
         private void ShootPhyMisil()
         {
+            lastTimeShootCounter = 2;
+
+            PlayWeaponShootSound();
+            ShowLight( 0.05f );
+
+            if( GetActualWeaponBulletsPerShoot() > 0 )
+            {
+                //the first missile that is not flying
+                for( int i = 0; i < misilList.Count; i++ )
+                {
+                    GenericPhyMisil misil = misilList[i].GetComponent<GenericPhyMisil>();
+
+                    if( !misil.GetIsWorking() )
+                    {
+                        Transform launchZone = GetActualWeaponLaunchZone();
+                        misil.ThrowMisil( this, GetActualWeapon(), launchZone.position, launchZone.rotation, launchZone.forward );
+                        break;
+                    }
+                }
+            }
+            DecreaseActualWeaponActualBullets( "ShootPhyMisil" );
         }
 
 
@@ -2170,6 +2278,13 @@ namespace RALNEVAN.OneClickWeaponCreator
         //-------------------------------------------------------------
         private void CreatePhyGrenades()
 		{
+			for( int i = 0; i < GenericPhyGrenade.MAX_MISIL_NUMBER; i++ )
+			{
+				GameObject grenade = (GameObject)Instantiate( genericGrenade );
+				grenade.transform.parent = misilsContainer.transform;
+				grenade.SetActive( true );
+				phyGrenadeList.Add( grenade.GetComponent<GenericPhyGrenade>() );
+			}
 		}
 
         private void ShootGrenade(string zone)
@@ -2188,10 +2303,28 @@ namespace RALNEVAN.OneClickWeaponCreator
 
         private void ShootNewPhyGrenade(MainCharacter shooter, int numberOfGrenadesOfTheShoot, string zone )
 		{
+			for( int i = 0; i < numberOfGrenadesOfTheShoot; i++ )
+			{
+				phyGrenadeList[actualPhyGrenadeIndex].LaunchGrenade( shooter, GetActualWeapon() );
+
+				actualPhyGrenadeIndex++;
+
+				if( actualPhyGrenadeIndex >= phyGrenadeList.Count )
+				{
+					actualPhyGrenadeIndex = 0;
+				}
+			}
 		}
 
         private void CreatePhyBullets()
 		{
+			for( int i = 0; i < 50; i++ )
+			{
+				GameObject bullet = (GameObject)Instantiate( genericBullet );
+				bullet.transform.parent = misilsContainer.transform;
+				bullet.SetActive( false );
+				phyBulletList.Add( bullet.GetComponent<GenericPhyBullet>() );
+			}
 		}
 
 		public void CatchBulletHit( RaycastHit hit )

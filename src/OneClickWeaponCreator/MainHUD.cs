@@ -46,6 +46,19 @@ namespace RALNEVAN.OneClickWeaponCreator
 
 			PlayerButtons=RALNEVAN.Basics.BasicFunctions.GetGameObjectInChildsByName(this.transform,"PlayerButtons");
 
+            StrokeBG = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "StrokeBG").GetComponent<Fadeable>();
+            BlackBG = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "BlackBG").GetComponent<Fadeable>();
+            BulletTimeIdentifier = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "BulletTimeIdentifier").GetComponent<Fadeable>();
+            LifeText = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "LifeText").GetComponent<Text>();
+            BulletText = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "BulletText").GetComponent<Text>();
+            BasicMessage = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "BasicMessage").GetComponent<Text>();
+            SecondaryMessage = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "SecondaryMessage").GetComponent<Text>();
+
+            if (RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "WaveBG"))
+            {
+                WaveBG = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "WaveBG").GetComponent<Fadeable>();
+            }
+
 
                 if (RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "XSensitibitySlider"))
                 {
@@ -73,7 +86,12 @@ namespace RALNEVAN.OneClickWeaponCreator
 
         void LoadScoreTexts()
         {
+            scoreHUDExists = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "ScoreText");
 
+            if (scoreHUDExists)
+            {
+                ScoreText = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "ScoreText").GetComponent<Text>();
+            }
         }
 
         void UpdateScoreTexts()
@@ -96,31 +114,63 @@ namespace RALNEVAN.OneClickWeaponCreator
 
         void LoadMissionTexts()
         {
+            missionHUDExists = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "MissionDescriptionText");
 
+            if (missionHUDExists)
+            {
+                MissionDescriptionText = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "MissionDescriptionText").GetComponent<Text>();
+                MissionDescriptionBG = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "MissionDescriptionBG").GetComponent<RawImage>();
+                MissionStartingButton = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "MissionStartingButton").GetComponent<Image>();
+                MissionMinimalInformationText = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "MissionMinimalInformationText").GetComponent<Text>();
+                MisisionSpecificInformationText = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "MisisionSpecificInformationText").GetComponent<Text>();
+            }
         }
 
         void UpdateMissionTexts()
         {
+            if (missionHUDExists)
+            {
+                //each text shows while its time lasts; the description comes with its background and the button that starts the mission
+                MissionDescriptionText.enabled = MissionDescriptionTextTimer > 0;
+                MissionDescriptionBG.enabled = MissionDescriptionTextTimer > 0;
+                MissionStartingButton.enabled = MissionDescriptionTextTimer > 0;
+                MissionMinimalInformationText.enabled = MissionMinimalInformationTextTimer > 0;
+                MisisionSpecificInformationText.enabled = MisisionSpecificInformationTextTimer > 0;
+            }
 
-
-            
-
-
+            MissionDescriptionTextTimer -= Time.deltaTime;
+            MissionMinimalInformationTextTimer -= Time.deltaTime;
+            MisisionSpecificInformationTextTimer -= Time.deltaTime;
         }
 
         public void ShowMissionDescriptionText(string text, float time)
         {
+            MissionDescriptionTextTimer = time;
 
+            if (missionHUDExists)
+            {
+                MissionDescriptionText.text = text;
+            }
         }
 
         public void ShowMissionMinimalInformationText(string text, float time)
         {
+            MissionMinimalInformationTextTimer = time;
 
+            if (missionHUDExists)
+            {
+                MissionMinimalInformationText.text = text;
+            }
         }
 
         public void ShowMisisionSpecificInformationText(string text, float time)
         {
+            MisisionSpecificInformationTextTimer = time;
 
+            if (missionHUDExists)
+            {
+                MisisionSpecificInformationText.text = text;
+            }
         }
 
 
@@ -300,7 +350,7 @@ namespace RALNEVAN.OneClickWeaponCreator
         public void ShowBasicMessage(string text, float time)
         {
             basicMessageCounter = time;
-
+            BasicMessage.text = text;
 
         }
 
@@ -351,11 +401,21 @@ namespace RALNEVAN.OneClickWeaponCreator
             HandleOptions();
             UpdateMissionTexts();
             UpdateScoreTexts();
+            UpdateMessages();
 
 
 
             if (MainCharacter.Singleton)
             {
+                LifeText.text = ((int)MainCharacter.Singleton.GetLife()).ToString();
+                BulletText.text = MainCharacter.Singleton.GetActualWeaponActualBullets() + "/" + MainCharacter.Singleton.GetActualWeaponMaxBullets();
+
+                //the hit feedback fades out, the bullet time mark shows while it works
+                StrokeBG.DecrementFading();
+                StrokeBG.gameObject.SetActive(StrokeBG.GetFading() > 0);
+                BulletTimeIdentifier.SetFadingByExternal(MainCharacter.Singleton.GetBulletTimeEnabled());
+                BulletTimeIdentifier.gameObject.SetActive(BulletTimeIdentifier.GetFading() > 0);
+
                 bool thirdPersonCrosshair = true;
 
                 if (MainCharacter.Singleton && MainCharacter.Singleton.AimEnabled && !MainCharacter.Singleton.ThirdPersonCameraEnabled)

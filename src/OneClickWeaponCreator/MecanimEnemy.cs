@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using RALNEVAN.Basics;
 using RALNEVAN.Generic;
+using MaterialRandomizer = RALNEVAN.PACS.MaterialRandomizer;
 
 namespace RALNEVAN.OneClickWeaponCreator
 {

@@ -12,7 +12,7 @@ namespace RALNEVAN.OneClickWeaponCreator{
 			base.BoxAction ();
 			
 			if (MainCharacter.Singleton) {
-				MainCharacter.Singleton.ReloadMachineGunTypeWeapons();
+				MainCharacter.Singleton.ReloadShotGunTypeWeapons();
 			}
 			
 		}

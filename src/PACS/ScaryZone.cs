@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using RALNEVAN.Generic;
 using RALNEVAN.Basics;
+using RALNEVAN.FTS;
 
 namespace RALNEVAN.PACS
 {
@@ -20,7 +21,7 @@ namespace RALNEVAN.PACS
             {
                 go1.manualWorkingDistance = workingDistance;
             }
-            BasicFunctions.SetIgnoreRaycastLayer(gameObject);
+            RALNEVAN.Basics.BasicFunctions.SetIgnoreRaycastLayer(gameObject);
         }
 
     }

@@ -78,18 +78,18 @@ namespace RALNEVAN.RFPSMP2
 		{
 			Singleton = this;
 			
-			MenuButton_Back = BasicFunctions.GetTransformInChildsByName(transform, "MenuButton_Back").gameObject.GetComponent<MenuButton2D>();
+			MenuButton_Back = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "MenuButton_Back").gameObject.GetComponent<MenuButton2D>();
 			MenuButton_Back.fading = 0f;
 			
-			MenuButton_Continue = BasicFunctions.GetTransformInChildsByName(transform, "MenuButton_Continue").gameObject.GetComponent<MenuButton2D>();
+			MenuButton_Continue = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "MenuButton_Continue").gameObject.GetComponent<MenuButton2D>();
 			MenuButton_Continue.fading = 0f;
 			
-			textPackUpdates = BasicFunctions.GetTransformInChildsByName(transform, "TextPackUpdates").GetComponent<GenericText>();
+			textPackUpdates = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "TextPackUpdates").GetComponent<GenericText>();
 			
 			
 			////////////CAMERA
 			
-			menuCamera = BasicFunctions.GetTransformInChildsByName(transform, "MenuCamera").gameObject.GetComponent<Camera>();
+			menuCamera = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(transform, "MenuCamera").gameObject.GetComponent<Camera>();
 			
 			cameraBasePosition = menuCamera.transform.position;
 			cameraTarget = cameraBasePosition;

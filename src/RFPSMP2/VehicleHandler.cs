@@ -152,7 +152,7 @@ namespace RALNEVAN.RFPSMP2
 				return;
 			}
 			
-			EnterVehicleButton = BasicFunctions.GetTransformInChildsByName(MainHUD.Singleton.PlayerButtons.transform, "EnterVehicleButton").gameObject;
+			EnterVehicleButton = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(MainHUD.Singleton.PlayerButtons.transform, "EnterVehicleButton").gameObject;
 			
 			
 			bool pressed = false;

@@ -17,7 +17,7 @@ namespace RALNEVAN.SMS
 		{
 			if (MainCharacterIsAScaryZoneWhenShoots)
 			{
-				GameObject actualContainer = BasicFunctions.CreateContainerIfNotExists("_SCARY_ZONES");
+				GameObject actualContainer = RALNEVAN.Basics.BasicFunctions.CreateContainerIfNotExists("_SCARY_ZONES");
 
 				MainCharacterScaryZone = GameObject.CreatePrimitive(PrimitiveType.Sphere);
 				MainCharacterScaryZone.gameObject.SetActive(false);

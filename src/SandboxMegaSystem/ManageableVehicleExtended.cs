@@ -13,8 +13,8 @@ namespace RALNEVAN.SandboxMegaSystem
 		protected override void StartExtended ()
 		{			
 			actualTrafficVehicle = gameObject.GetComponent<GenericTrafficVehicle> ();
-			Transform impostor = BasicFunctions.GetTransformInChildsByName (transform, "Impostor");
-			Transform real = BasicFunctions.GetTransformInChildsByName (transform, "Real");
+			Transform impostor = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName (transform, "Impostor");
+			Transform real = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName (transform, "Real");
 
 			if (!real.gameObject.GetComponent<RALNEVAN.PACS.IgnorePedestriansColliderAdder> ()) {
 				real.gameObject.AddComponent<RALNEVAN.PACS.IgnorePedestriansColliderAdder> ();
@@ -30,13 +30,13 @@ namespace RALNEVAN.SandboxMegaSystem
 				impostor.gameObject.AddComponent<RALNEVAN.RFPSMP2.VehicleDetector> ();
 			}
 
-			Transform sD = BasicFunctions.GetTransformInChildsByName (impostor, "CarBody");
+			Transform sD = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName (impostor, "CarBody");
 			if (!sD.GetComponent<ManageableVehicleExtendedSpecialChild> ()) {
 				ManageableVehicleExtendedSpecialChild actualSpecialChild = sD.gameObject.AddComponent<ManageableVehicleExtendedSpecialChild> ();
 				actualSpecialChild.actualManageableVehicleExtended = this;
 			}
 
-			Transform fullSym = BasicFunctions.GetTransformInChildsByName (real, "CarBody");
+			Transform fullSym = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName (real, "CarBody");
 			if (!fullSym.GetComponent<RALNEVAN.RFPSMP2.VehicleEnemyKiller> ()) {
 				fullSym.gameObject.AddComponent<RALNEVAN.RFPSMP2.VehicleEnemyKiller> ();
 

@@ -41,7 +41,8 @@ namespace UnityEngine
         float startedAt;
         public AnimationState this[string name] { get { if (!states.TryGetValue(name, out AnimationState s)) states[name] = s = new AnimationState(); return s; } }
         public bool isPlaying => playing != null && Time.time - startedAt < 1f;
-        public bool Play(string name) { playing = name; startedAt = Time.time; return true; }
+        /// <summary>As in Unity, a state that is already playing is not rewound.</summary>
+        public bool Play(string name) { if (!IsPlaying(name)) { playing = name; startedAt = Time.time; } return true; }
         public void CrossFade(string name) => Play(name);
         public void Stop() { playing = null; }
         public void Stop(string name) { if (playing == name) playing = null; }

@@ -298,7 +298,7 @@ namespace UnityEngine
         {
             var go = new GameObject(type.ToString());
             go.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = type.ToString(), bounds = new Bounds(Vector3.zero, type == PrimitiveType.Plane ? new Vector3(10, 0, 10) : type == PrimitiveType.Quad ? new Vector3(1, 1, 0) : Vector3.one) };
-            go.AddComponent<MeshRenderer>();
+            go.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "Default-Material" };
             switch (type)
             {
                 case PrimitiveType.Sphere: go.AddComponent<SphereCollider>(); break;

@@ -376,11 +376,13 @@ namespace UnityEngine
         // ---- the fixed step ----
         internal static void Step(float dt)
         {
+            // continuous collision detection: a body's collider counts over the whole path of the step
+            var from = LiveColliders().Where(c => c.attachedRigidbody != null && c.attachedRigidbody.collisionDetectionMode != CollisionDetectionMode.Discrete).ToDictionary(c => c, c => c.bounds);
             foreach (Rigidbody rb in Engine.Components.OfType<Rigidbody>().Where(r => !r.destroyed && r.gameObject.activeInHierarchy).ToList())
                 rb.Step(dt);
 
             List<Collider> live = LiveColliders().ToList();
-            var boxes = live.Select(c => c.bounds).ToList();
+            var boxes = live.Select(c => { Bounds b = c.bounds; if (from.TryGetValue(c, out Bounds start)) b.Encapsulate(start); return b; }).ToList();
             var now = new Dictionary<(Collider, Collider), bool>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
