@@ -12,7 +12,17 @@ namespace Example
             Engine.AddScene("XIntro", Intro);
             Engine.AddScene("XMainScene", MainMenu);
             Engine.AddScene("xvr5", Xvr5);
+            Engine.AddScene("Circuit", Circuit);
+            Engine.AddScene("Menu3D", Menu3D);
+            Engine.AddScene("Waves", Waves);
+            Engine.AddScene("SandboxTitle", SandboxTitle);
         }
+
+        // scenes of the other parts, each in its own file
+        static partial void Circuit();
+        static partial void Menu3D();
+        static partial void Waves();
+        static partial void SandboxTitle();
 
         static GameObject Obj(string name, Transform parent = null, bool active = true)
         {

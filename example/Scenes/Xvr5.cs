@@ -7,6 +7,9 @@ namespace Example
     {
         static void Xvr5()
         {
+            GameObject ground = Obj("Ground", new Vector3(0, -0.5f, 0));
+            ground.AddComponent<BoxCollider>().size = new Vector3(1000, 1, 1000);
+
             XSceneManager manager = Obj("XSceneManager").AddComponent<XSceneManager>();
             manager.XVRObject1 = Obj("XVRObject1");
             manager.XVRObject2 = Obj("XVRObject2");
