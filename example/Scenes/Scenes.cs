@@ -12,10 +12,10 @@ namespace Example
             Engine.AddScene("XIntro", Intro);
             Engine.AddScene("XMainScene", MainMenu);
             Engine.AddScene("xvr5", Xvr5);
-            Engine.AddScene("Circuit", Circuit);
-            Engine.AddScene("Menu3D", Menu3D);
-            Engine.AddScene("Waves", Waves);
-            Engine.AddScene("SandboxTitle", SandboxTitle);
+            Engine.AddScene("Circuit", () => Circuit());
+            Engine.AddScene("Menu3D", () => Menu3D());
+            Engine.AddScene("Waves", () => Waves());
+            Engine.AddScene("SandboxTitle", () => SandboxTitle());
         }
 
         // scenes of the other parts, each in its own file
