@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using RALNEVAN.OneClickWeaponCreator;
+using Display = UnityEngine.Screen;
 
 namespace Example
 {
@@ -38,8 +40,10 @@ namespace Example
             switch (words[0])
             {
                 case "click":
-                    Button button = GameObject.Find(arg)?.GetComponent<Button>();
-                    if (button == null || !button.interactable) output.WriteLine("no button " + arg);
+                    GameObject target = GameObject.Find(arg);
+                    Button button = target?.GetComponent<Button>();
+                    if (target?.GetComponent<GenericButton>() != null) { UnityEngine.Input.mousePosition = Aim(target.transform); UnityEngine.Input.Tap("Mouse0"); Engine.Frame(); }
+                    else if (button == null || !button.interactable) output.WriteLine("no button " + arg);
                     else Engine.Frame(button.onClick.Invoke);
                     break;
                 case "key":
@@ -47,6 +51,7 @@ namespace Example
                     UnityEngine.Input.Tap(arg); Engine.Frame(); break;
                 case "hold": UnityEngine.Input.Press(arg); break;
                 case "release": UnityEngine.Input.Release(arg); break;
+                case "axis": UnityEngine.Input.SetAxis(arg.Substring(0, arg.LastIndexOf(' ')), float.Parse(arg.Substring(arg.LastIndexOf(' ') + 1), System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "frames": Engine.Frames(int.Parse(arg)); break;
                 case "wait": Engine.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "screen": foreach (string text in Screen()) output.WriteLine(text); break;
@@ -54,6 +59,16 @@ namespace Example
                 default: output.WriteLine("unknown command " + words[0]); break;
             }
             return !Engine.QuitRequested;
+        }
+
+        /// <summary>The mouse over a Button2D (its position, a screen fraction) or a Button3D (as Camera.main sees it).</summary>
+        static Vector3 Aim(Transform t)
+        {
+            if (t.GetComponent<Button2D>() != null) return new Vector3(t.position.x * Display.width, t.position.y * Display.height, 0);
+            Transform eye = Camera.main.transform;
+            Vector3 d = eye.InverseTransformDirection(t.position - eye.position);
+            float tan = Mathf.Tan(Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector3(Display.width / 2f + d.x / d.z / tan * Display.height / 2f, (0.5f + d.y / d.z / tan / 2f) * Display.height, 0);
         }
 
         /// <summary>The screen stand-in: the text of every active UI Text and TextMesh, as "name: text".</summary>

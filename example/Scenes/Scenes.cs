@@ -16,6 +16,7 @@ namespace Example
             Engine.AddScene("Menu3D", () => Menu3D());
             Engine.AddScene("Waves", () => Waves());
             Engine.AddScene("SandboxTitle", () => SandboxTitle());
+            Engine.AddScene("CarConnector", CarConnector);
         }
 
         // scenes of the other parts, each in its own file

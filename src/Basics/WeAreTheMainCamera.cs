@@ -27,7 +27,7 @@ namespace RALNEVAN.Basics
                     return Camera.main;
                 }
 
-                realCamera.GetComponent<Camera>().enabled = (primaryCamera!=null);
+                realCamera.GetComponent<Camera>().enabled = (primaryCamera==null);
                 if (primaryCamera != null)
                 {
                     return primaryCamera;

@@ -43,8 +43,8 @@ namespace RALNEVAN.OneClickCarCreator
 
         private bool GetWrongWay()
         {
-            // Wrong way only when the current distance exceeds the saved one by more than 999999.
-            bool wrongWayPlayerOnFinish = (999999 + lastDistanceToTargetSaved < GetDistanceToNextTarget());
+            // Wrong way when the car is farther from its target than it was on passing the last waypoint.
+            bool wrongWayPlayerOnFinish = (lastDistanceToTargetSaved < GetDistanceToNextTarget());
             return wrongWayPlayerOnFinish;
 
         }

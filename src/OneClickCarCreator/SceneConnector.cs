@@ -11,7 +11,7 @@ namespace RALNEVAN.OneClickCarCreator
 	    void Start () 
 	    {
 	        DontDestroyOnLoad(transform.gameObject);
-	        if (SceneManager.sceneCount > 1)
+	        if (SceneManager.sceneCountInBuildSettings > 1)
 	        {
 	            SceneManager.LoadScene(actualLevel);
 	        }

@@ -3,6 +3,7 @@
  * (MissionDiskSaver) and the saved game (SavegamesHandler) before any mission can read them. It
  * remembers the mission started last, so only one runs at a time, plays the mission sounds on its
  * AudioSource, adds collected money to the saved game and holds the minimap icon for enemies.
+ * It also creates the ad handler, a plain class, and runs its Update every frame.
  */
 using UnityEngine;
 
@@ -28,6 +29,7 @@ namespace RALNEVAN.OneClickMissionCreator
 
             MissionDiskSaver.LoadIfNotExists();
             SavegamesHandler.LoadIfNotExists();
+            RALNEVAN.OneClickAdvertising.AdversitingHandler.LoadIfNotExists("MissionHandler");
 
             audioSource = GetComponent<AudioSource>();
 
@@ -35,6 +37,11 @@ namespace RALNEVAN.OneClickMissionCreator
             {
                 audioSource = gameObject.AddComponent<AudioSource>();
             }
+        }
+
+        void Update()
+        {
+            RALNEVAN.OneClickAdvertising.AdversitingHandler.Singleton.Update();
         }
 
         void OnDestroy()

@@ -151,15 +151,14 @@ namespace RALNEVAN.OneClickWeaponCreator
 		}
 		
 		/// <summary>
-		/// int.TryParse leaves 0 on a blank, malformed or missing line (ReadLine returns null at
-		/// end of file), so def is returned only if reading itself throws.
+		/// A blank, malformed or missing line (ReadLine returns null at end of file) gives def.
 		/// </summary>
 		int ReadParameter (StreamReader reader, int def)
 		{
 		    try
 		    {
 				int res = 0;
-				int.TryParse(reader.ReadLine(), out res);
+				if (!int.TryParse(reader.ReadLine(), out res)) return def;
 		        return res;
 		    }
 		    catch (System.Exception)
@@ -169,15 +168,14 @@ namespace RALNEVAN.OneClickWeaponCreator
 		}
 		
 		/// <summary>
-		/// Follows the same rule: a non-numeric or missing line gives 0.0, and def is returned only
-		/// when reading throws.
+		/// Follows the same rule: a non-numeric or missing line gives def.
 		/// </summary>
 		float ReadParameter (StreamReader reader, float def)
 		{
 			try
 			{
 				float res = 0.0f;
-				float.TryParse(reader.ReadLine(), out res);
+				if (!float.TryParse(reader.ReadLine(), out res)) return def;
 				return res;
 			}
 			catch (System.Exception)

@@ -45,6 +45,8 @@ namespace RALNEVAN.OneClickWeaponCreator
             }
 
 			PlayerButtons=RALNEVAN.Basics.BasicFunctions.GetGameObjectInChildsByName(this.transform,"PlayerButtons");
+			CarButtons=RALNEVAN.Basics.BasicFunctions.GetGameObjectInChildsByName(this.transform,"CarButtons");
+			AirButtons=RALNEVAN.Basics.BasicFunctions.GetGameObjectInChildsByName(this.transform,"AirButtons");
 
             StrokeBG = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "StrokeBG").GetComponent<Fadeable>();
             BlackBG = RALNEVAN.Basics.BasicFunctions.GetTransformInChildsByName(this.transform, "BlackBG").GetComponent<Fadeable>();

@@ -122,8 +122,8 @@ namespace RALNEVAN.RFPSMP2
 
         public void SetInsideVehicle(bool s, string zone)
         {
-            // Syncing runs before the toggle, so it copies from whichever child is active now. If
-            // both are active, Impostor gets Real's pose first and then hands it straight back.
+            // Syncing runs before the toggle, so it copies from whichever child is active now; only
+            // a switch to Real takes the Impostor's pose and leaves the path.
             if (Real.gameObject.activeSelf)
             {
                 Impostor.transform.position = Real.transform.position;
@@ -142,7 +142,7 @@ namespace RALNEVAN.RFPSMP2
                     GetComponent<GenericBaseOfAll>().forceImpostorStoppedIfExists = true;
                 }
             }
-            if (Impostor.gameObject.activeSelf)
+            if (Impostor.gameObject.activeSelf && s)
             {
                 Real.transform.position = Impostor.transform.position;
                 Real.transform.rotation = Impostor.transform.rotation;

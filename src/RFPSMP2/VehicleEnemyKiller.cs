@@ -1,6 +1,6 @@
 /*
- * Handles solid and trigger hits on a vehicle part. Touching the player reports the parent
- * ManageableVehicle as near, and touching an enemy kills it if the part moves fast enough.
+ * Handles solid and trigger hits on a vehicle part. Touching the player reports the
+ * ManageableVehicle above this part as near, and touching an enemy kills it if the part moves fast enough.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,7 +29,7 @@ namespace RALNEVAN.RFPSMP2
             MainCharacter mc1 = col.gameObject.GetComponent<MainCharacter>();
             if (mc1 && VehicleHandler.Singleton)
             {
-                VehicleHandler.Singleton.NewVehicleNear(transform.parent.GetComponent<ManageableVehicle>());
+                VehicleHandler.Singleton.NewVehicleNear(BasicFunctions.GetParentManageableVehicle(transform));
             }
             else
             {

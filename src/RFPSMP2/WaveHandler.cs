@@ -80,7 +80,7 @@ namespace RALNEVAN.RFPSMP2
 		
 			if(Singleton)
 			{
-				Destroy(gameObject,0f); // We destroy immediately because we want to spawn just one allways
+				DestroyImmediate(gameObject); // We destroy immediately because we want to spawn just one allways
 			}
 			else
 			{
@@ -154,7 +154,7 @@ namespace RALNEVAN.RFPSMP2
 				
 				MainHUD.Singleton.WaveBG.DecrementFading();
 				
-				if(MainHUD.Singleton.WaveBG.fading >= 0f)
+				if(MainHUD.Singleton.WaveBG.fading <= 0f)
 				{
 					MainHUD.Singleton.WaveBG.gameObject.SetActive(false);
 				}

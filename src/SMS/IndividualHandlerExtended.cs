@@ -65,6 +65,7 @@ namespace RALNEVAN.SMS
 				if (MainCharacterScaryZoneTimer <= 0f)
 				{
 					MainCharacterScaryZone.gameObject.SetActive(false);
+					MainCharacterScaryZone.transform.position = RALNEVAN.Basics.BasicDefines.TOO_FAR_POSITION;
 				}
 				MainCharacterScaryZoneTimer -= Time.deltaTime;
 			}

@@ -12,7 +12,6 @@ namespace RALNEVAN.SMS
 		{
 			if (weHaveToAddComponents)
 			{
-				weHaveToAddComponents = false;
 				for (int i = 0; i < genericObjectList.Count; i++)
 				{
 					if (genericObjectList[i].GetComponent<CarTrafficVehicle>() && !genericObjectList[i].GetComponent<SandboxMegaSystem.ManageableVehicleExtended>())

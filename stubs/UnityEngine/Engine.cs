@@ -12,12 +12,14 @@ namespace UnityEngine
     {
         public const float FrameTime = 0.02f;
         internal static readonly List<GameObject> Objects = new List<GameObject>();
-        internal static readonly List<Component> Components = new List<Component>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour mb, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        static readonly Dictionary<MethodInfo, Func<object, object, object>> invokers = new Dictionary<MethodInfo, Func<object, object, object>>();
+        static readonly Dictionary<Type, List<Component>> byType = new Dictionary<Type, List<Component>>();
+        static readonly Dictionary<Type, List<Type>> assignable = new Dictionary<Type, List<Type>>();
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static int suspend, pendingScene = -1;
         static bool inFrame;
@@ -26,6 +28,9 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by scripts; like Unity, the engine logs them and goes on.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested { get; internal set; }
+        /// <summary>Bumped whenever an object or component comes, goes, or is switched on or off; queries cache by it.</summary>
+        internal static int StateVersion;
+        static readonly Dictionary<Type, (int version, List<Object> found)> found = new Dictionary<Type, (int, List<Object>)>();
         public static int ActiveScene { get; private set; } = -1;
         public static IReadOnlyList<string> BuildList => scenes.Select(s => s.name).ToList();
         internal static int SceneCount => scenes.Count;
@@ -36,7 +41,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in Objects.Where(g => g.transform.parent == null).ToList()) Quietly(() => DestroyNow(go));
-            Objects.Clear(); Components.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            Objects.Clear(); byType.Clear(); assignable.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             scenes.Clear(); Errors.Clear();
             suspend = 0; pendingScene = -1; ActiveScene = -1; inFrame = false; fixedAccumulator = 0; QuitRequested = false;
             Time.Reset(); Input.Reset(); Resources.Reset(); Random.InitState(1); PlayerPrefs.Reset(); Physics.Reset(); QualitySettings.Reset(); RenderSettings.Reset();
@@ -66,7 +71,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToList())
                 if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start"); }
             fixedAccumulator += Time.deltaTime;
-            while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
+            while (Time.fixedDeltaTime > 0 && fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
@@ -77,7 +82,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in behaviours.ToList()) if (Runnable(mb) && mb.started) Call(mb, "Update");
             if (uiEvents != null) Quietly(uiEvents);
-            foreach (AI.NavMeshAgent agent in Components.OfType<AI.NavMeshAgent>().Where(a => a.isActiveAndEnabled).ToList()) agent.Step(Time.deltaTime);
+            foreach (AI.NavMeshAgent agent in All<AI.NavMeshAgent>().Where(a => a.isActiveAndEnabled).ToList()) agent.Step(Time.deltaTime);
             RunInvokes();
             Resume(c => c.Waiting == null || (c.Waiting is WaitForSeconds w && Time.time >= c.ResumeAt)
                 || (c.Waiting is WaitForSecondsRealtime && Time.unscaledTime >= c.ResumeAt)
@@ -104,11 +109,13 @@ namespace UnityEngine
         }
 
         // ---- lifecycle ----
-        internal static void Register(GameObject go) => Objects.Add(go);
+        internal static void Register(GameObject go) { Objects.Add(go); StateVersion++; }
 
         internal static void ComponentAdded(Component c)
         {
-            Components.Add(c);
+            StateVersion++;
+            if (!byType.TryGetValue(c.GetType(), out List<Component> list)) { byType[c.GetType()] = list = new List<Component>(); assignable.Clear(); }
+            list.Add(c);
             if (c is MonoBehaviour mb) { behaviours.Add(mb); Sync(mb); }
         }
 
@@ -154,16 +161,29 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(mb.GetType(), name, hasArg);
             if (m == null) return false;
-            object result = Quietly(() => m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null));
+            if (!invokers.TryGetValue(m, out Func<object, object, object> invoke)) invokers[m] = invoke = Invoker(m);
+            object result = Quietly(() => invoke(mb, arg));
             if (result is IEnumerator routine && !mb.destroyed) StartCoroutine(mb, routine);
             return true;
+        }
+
+        static Func<object, object, object> Invoker(MethodInfo m)
+        {
+            var target = System.Linq.Expressions.Expression.Parameter(typeof(object));
+            var arg = System.Linq.Expressions.Expression.Parameter(typeof(object));
+            var call = System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Convert(target, m.DeclaringType), m,
+                m.GetParameters().Select(p => System.Linq.Expressions.Expression.Convert(arg, p.ParameterType)));
+            System.Linq.Expressions.Expression body = m.ReturnType == typeof(void)
+                ? System.Linq.Expressions.Expression.Block(call, System.Linq.Expressions.Expression.Constant(null))
+                : System.Linq.Expressions.Expression.Convert(call, typeof(object));
+            return System.Linq.Expressions.Expression.Lambda<Func<object, object, object>>(body, target, arg).Compile();
         }
 
         internal static bool Send(GameObject go, string name, object arg, bool hasArg)
         {
             bool any = false;
-            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                if (!mb.destroyed) any |= Call(mb, name, arg, hasArg);
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour mb && !mb.destroyed) any |= Call(mb, name, arg, hasArg);
             return any;
         }
 
@@ -261,8 +281,9 @@ namespace UnityEngine
                 {
                     g.destroyed = true;
                     foreach (Component c in g.components) c.destroyed = true;
-                    Components.RemoveAll(c => c.gameObject_ == g);
+                    foreach (Component c in g.components) Unindex(c);
                     Objects.Remove(g);
+                    StateVersion++;
                 }
                 go.transform.parent?.children.Remove(go.transform);
             }
@@ -272,7 +293,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb) Teardown(mb);
                 c.destroyed = true;
                 c.gameObject_.components.Remove(c);
-                Components.Remove(c);
+                Unindex(c);
             }
             else obj.destroyed = true;
         }
@@ -287,11 +308,30 @@ namespace UnityEngine
             behaviours.Remove(mb);
         }
 
+        static void Unindex(Component c)
+        {
+            StateVersion++;
+            if (byType.TryGetValue(c.GetType(), out List<Component> list)) list.Remove(c);
+        }
+
         // ---- queries ----
+        /// <summary>Every live component of type T (active or not), in creation order.</summary>
+        internal static IEnumerable<T> All<T>() where T : Component => All(typeof(T), false).Cast<T>();
+        static IEnumerable<Component> All(Type type, bool inCreationOrder)
+        {
+            if (!assignable.TryGetValue(type, out List<Type> types)) assignable[type] = types = byType.Keys.Where(type.IsAssignableFrom).ToList();
+            if (types.Count == 1) return byType[types[0]];
+            IEnumerable<Component> all = types.SelectMany(t => byType[t]);
+            return inCreationOrder ? all.OrderBy(c => c.GetInstanceID()) : all;
+        }
+
         internal static IEnumerable<Object> FindObjects(Type type)
         {
-            if (type == typeof(GameObject)) return Objects.Where(g => g.activeInHierarchy).ToList();
-            return Components.Where(c => !c.destroyed && type.IsInstanceOfType(c) && c.gameObject_.activeInHierarchy).Cast<Object>().ToList();
+            if (found.TryGetValue(type, out var hit) && hit.version == StateVersion) return hit.found;
+            List<Object> list = type == typeof(GameObject) ? Objects.Where(g => g.activeInHierarchy).Cast<Object>().ToList()
+                : All(type, true).Where(c => !c.destroyed && c.gameObject_.activeInHierarchy).Cast<Object>().ToList();
+            found[type] = (StateVersion, list);
+            return list;
         }
 
         internal static GameObject Primitive(PrimitiveType type)

@@ -108,6 +108,7 @@ namespace UnityEngine
         {
             if (activeSelf_ == value) return;
             activeSelf_ = value;
+            Engine.StateVersion++;
             Engine.SyncHierarchy(this);
         }
 

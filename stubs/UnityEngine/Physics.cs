@@ -71,7 +71,8 @@ namespace UnityEngine
 
     public abstract class Collider : Component
     {
-        public bool enabled { get; set; } = true;
+        bool enabled_ = true;
+        public bool enabled { get => enabled_; set { if (enabled_ != value) Engine.StateVersion++; enabled_ = value; } }
         public bool isTrigger { get; set; }
         public PhysicMaterial material { get; set; }
         public PhysicMaterial sharedMaterial { get => material; set => material = value; }
@@ -80,15 +81,7 @@ namespace UnityEngine
         internal abstract Bounds LocalBox { get; }
         public Bounds bounds
         {
-            get
-            {
-                Bounds local = LocalBox;
-                var b = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
-                for (int i = 0; i < 8; i++)
-                    b.Encapsulate(transform.TransformPoint(local.center + Vector3.Scale(local.extents,
-                        new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-                return b;
-            }
+            get { return transform.WorldBox(LocalBox); }
         }
         public Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
         public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
@@ -289,7 +282,12 @@ namespace UnityEngine
         static Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool>();
 
         internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); queriesHitTriggers = true; ignoredPairs.Clear(); ignoredLayers.Clear(); contacts.Clear(); }
-        internal static IEnumerable<Collider> LiveColliders() => Engine.Components.OfType<Collider>().Where(c => c.Live).ToList();
+        static (int version, List<Collider> list) live;
+        internal static List<Collider> LiveColliders()
+        {
+            if (live.list == null || live.version != Engine.StateVersion) live = (Engine.StateVersion, Engine.All<Collider>().Where(c => c.Live).ToList());
+            return live.list;
+        }
 
         public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
         {
@@ -378,17 +376,19 @@ namespace UnityEngine
         {
             // continuous collision detection: a body's collider counts over the whole path of the step
             var from = LiveColliders().Where(c => c.attachedRigidbody != null && c.attachedRigidbody.collisionDetectionMode != CollisionDetectionMode.Discrete).ToDictionary(c => c, c => c.bounds);
-            foreach (Rigidbody rb in Engine.Components.OfType<Rigidbody>().Where(r => !r.destroyed && r.gameObject.activeInHierarchy).ToList())
+            foreach (Rigidbody rb in Engine.All<Rigidbody>().Where(r => !r.destroyed && r.gameObject.activeInHierarchy).ToList())
                 rb.Step(dt);
 
-            List<Collider> live = LiveColliders().ToList();
+            List<Collider> live = LiveColliders();
             var boxes = live.Select(c => { Bounds b = c.bounds; if (from.TryGetValue(c, out Bounds start)) b.Encapsulate(start); return b; }).ToList();
+            var bodies = live.Select(c => c.attachedRigidbody).ToList();
             var now = new Dictionary<(Collider, Collider), bool>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
+                    if (!boxes[i].Intersects(boxes[j])) continue;
                     Collider a = live[i], b = live[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     bool trigger = a.isTrigger || b.isTrigger;
                     bool moving = trigger ? ra != null || rb != null || a is CharacterController || b is CharacterController
                                           : (ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic);
@@ -400,7 +400,8 @@ namespace UnityEngine
             var before = contacts;
             contacts = now;
             foreach (var pair in now.ToList())
-                Report(pair.Key.Item1, pair.Key.Item2, pair.Value, before.ContainsKey(pair.Key) ? "Stay" : "Enter");
+                if (pair.Key.Item1.Live && pair.Key.Item2.Live) // a collider switched off by an earlier message is out of the step
+                    Report(pair.Key.Item1, pair.Key.Item2, pair.Value, before.ContainsKey(pair.Key) ? "Stay" : "Enter");
             foreach (var pair in before.ToList())
                 if (!now.ContainsKey(pair.Key) && pair.Key.Item1.Live && pair.Key.Item2.Live)
                     Report(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit");

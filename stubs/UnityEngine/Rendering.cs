@@ -106,7 +106,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Object o in FindObjectsOfType(typeof(Camera)))
+                foreach (Object o in Engine.FindObjects(typeof(Camera)))
                     if (o is Camera c && c.enabled && c.CompareTag("MainCamera")) return c;
                 return null;
             }

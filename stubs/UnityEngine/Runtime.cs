@@ -195,12 +195,13 @@ namespace UnityEngine
         public static Touch[] touches => new Touch[0];
         public static Gyroscope gyro { get; } = new Gyroscope();
 
-        /// <summary>Axes set by the host; Horizontal and Vertical also follow the arrow and WASD keys as Unity's default input does.</summary>
+        /// <summary>Axes set by the host; Horizontal and Vertical also follow the arrow and WASD keys, and Jump the space bar, as Unity's default input does.</summary>
         public static float GetAxis(string axis)
         {
             if (axes.TryGetValue(axis, out float v) && v != 0f) return v;
             if (axis == "Horizontal") return (Held("D") || Held("RightArrow") ? 1f : 0f) - (Held("A") || Held("LeftArrow") ? 1f : 0f);
             if (axis == "Vertical") return (Held("W") || Held("UpArrow") ? 1f : 0f) - (Held("S") || Held("DownArrow") ? 1f : 0f);
+            if (axis == "Jump") return Held("Space") ? 1f : 0f;
             return 0f;
         }
         public static float GetAxisRaw(string axis) => GetAxis(axis);

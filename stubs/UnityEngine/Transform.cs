@@ -11,9 +11,43 @@ namespace UnityEngine
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parent_;
-        public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localScale { get; set; } = Vector3.one;
+        Vector3 localPosition_, localScale_ = Vector3.one;
+        Quaternion localRotation_ = Quaternion.identity;
+        // the world affine map (origin and axis images) and rotation, cached until any transform changes
+        static int version;
+        int cachedVersion = -1;
+        Vector3 origin, axisX, axisY, axisZ;
+        Quaternion worldRotation;
+
+        public Vector3 localPosition { get => localPosition_; set { localPosition_ = value; version++; } }
+        public Quaternion localRotation { get => localRotation_; set { localRotation_ = value; version++; } }
+        public Vector3 localScale { get => localScale_; set { localScale_ = value; version++; } }
+
+        void UpdateWorld()
+        {
+            if (cachedVersion == version) return;
+            Vector3 x = localRotation_ * new Vector3(localScale_.x, 0, 0), y = localRotation_ * new Vector3(0, localScale_.y, 0), z = localRotation_ * new Vector3(0, 0, localScale_.z);
+            if (parent_ == null) { origin = localPosition_; axisX = x; axisY = y; axisZ = z; worldRotation = localRotation_; }
+            else
+            {
+                parent_.UpdateWorld();
+                origin = parent_.Apply(localPosition_); axisX = parent_.ApplyVector(x); axisY = parent_.ApplyVector(y); axisZ = parent_.ApplyVector(z);
+                worldRotation = parent_.worldRotation * localRotation_;
+            }
+            cachedVersion = version;
+        }
+        Vector3 Apply(Vector3 p) => origin + axisX * p.x + axisY * p.y + axisZ * p.z;
+        Vector3 ApplyVector(Vector3 v) => axisX * v.x + axisY * v.y + axisZ * v.z;
+        /// <summary>The world box around a local box.</summary>
+        internal Bounds WorldBox(Bounds local)
+        {
+            UpdateWorld();
+            Vector3 e = local.extents;
+            return new Bounds(Apply(local.center), 2f * new Vector3(
+                Mathf.Abs(axisX.x) * e.x + Mathf.Abs(axisY.x) * e.y + Mathf.Abs(axisZ.x) * e.z,
+                Mathf.Abs(axisX.y) * e.x + Mathf.Abs(axisY.y) * e.y + Mathf.Abs(axisZ.y) * e.z,
+                Mathf.Abs(axisX.z) * e.x + Mathf.Abs(axisY.z) * e.y + Mathf.Abs(axisZ.z) * e.z));
+        }
 
         public Transform parent { get => parent_; set => SetParent(value, true); }
         public Transform root { get { Transform t = this; while (t.parent_ != null) t = t.parent_; return t; } }
@@ -24,6 +58,7 @@ namespace UnityEngine
 
         internal void ReplaceWith(Transform other)
         {
+            version++;
             other.parent_ = parent_;
             if (parent_ != null) parent_.children[parent_.children.IndexOf(this)] = other;
             foreach (Transform c in children) { c.parent_ = other; other.children.Add(c); }
@@ -37,6 +72,8 @@ namespace UnityEngine
             parent_?.children.Remove(this);
             parent_ = p;
             p?.children.Add(this);
+            version++;
+            Engine.StateVersion++;
             if (worldPositionStays)
             {
                 position = pos; rotation = rot;
@@ -49,12 +86,12 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parent_ == null ? localPosition : parent_.TransformPoint(localPosition);
+            get { UpdateWorld(); return origin; }
             set => localPosition = parent_ == null ? value : parent_.InverseTransformPoint(value);
         }
         public Quaternion rotation
         {
-            get => parent_ == null ? localRotation : parent_.rotation * localRotation;
+            get { UpdateWorld(); return worldRotation; }
             set => localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value;
         }
         public Vector3 lossyScale => parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale);
@@ -65,11 +102,7 @@ namespace UnityEngine
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 
-        public Vector3 TransformPoint(Vector3 p)
-        {
-            Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, p);
-            return parent_ == null ? local : parent_.TransformPoint(local);
-        }
+        public Vector3 TransformPoint(Vector3 p) { UpdateWorld(); return Apply(p); }
         public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {

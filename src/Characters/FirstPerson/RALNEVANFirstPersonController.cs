@@ -22,6 +22,7 @@ namespace RALNEVAN.Characters.FirstPerson
         [HideInInspector] public bool automaticShootOnEnemies = false;
 
         public bool m_UseFovKick = false;
+        public RALNEVAN.Extra.RALNEVANLerpControlled m_JumpBob = new RALNEVAN.Extra.RALNEVANLerpControlled();
 
         private float m_WalkSpeed = 5f;
         private float m_JumpSpeed = 10f;
@@ -31,6 +32,7 @@ namespace RALNEVAN.Characters.FirstPerson
         private MouseLook m_MouseLook = new MouseLook();
         private Transform m_Camera;
         private CharacterController m_CharacterController;
+        private Vector3 m_OriginalCameraPosition;
         private Vector3 m_MoveDir = Vector3.zero;
         private Vector2 m_Input = Vector2.zero;
         private bool m_Jump;
@@ -82,6 +84,7 @@ namespace RALNEVAN.Characters.FirstPerson
         {
             m_CharacterController = GetComponent<CharacterController>();
             m_Camera = GetComponentInChildren<Camera>().transform;
+            m_OriginalCameraPosition = m_Camera.localPosition;
             m_MouseLook.Init(m_Camera);
         }
 
@@ -142,8 +145,11 @@ namespace RALNEVAN.Characters.FirstPerson
 
             if (m_CharacterController.isGrounded)
             {
+                // landing from a jump bobs the camera down and back
+                if (m_Jumping) StartCoroutine(m_JumpBob.DoBobCycle());
                 m_Jumping = false;
             }
+            m_Camera.localPosition = m_OriginalCameraPosition - m_JumpBob.Offset() * Vector3.up;
         }
     }
 }

@@ -1,0 +1,26 @@
+// The sandbox title scene: SimpleMenuHandler and the weapon pack's SceneConnector with its LoadingBG. The connector
+// starts fading toward its menu slot (build index 1); "PlayTheGameButton" sends it to build index 2 (xvr5) instead.
+using UnityEngine;
+using RALNEVAN.OneClickWeaponCreator;
+using RALNEVAN.SandboxMegaSystem;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static partial void SandboxTitle()
+        {
+            GameObject connector = Obj("SceneConnector");
+            connector.AddComponent<AudioSource>();
+            connector.AddComponent<SceneConnector>();
+            Fadeable loading = Obj("LoadingBG", connector.transform).AddComponent<Fadeable>();
+            loading.fading = 0;
+            Label("LoadingBGText", loading.transform, "LOADING");
+
+            Transform canvas = Obj("Canvas").transform;
+            Label("SandboxTitleText", canvas, "SANDBOX");
+            Label("SandboxPlayText", canvas, "PRESS PlayTheGameButton");
+            Obj("SimpleMenuHandler").AddComponent<SimpleMenuHandler>();
+        }
+    }
+}
