@@ -1,5 +1,5 @@
 // Stand-in for Google VR's GazeInputModule: the input module that XSceneManager switches on and off.
 // There is no VR device here, so it only holds its enabled state.
-using UnityEngine.EventSystems;
+using UnityEngine;
 
-public class GazeInputModule : BaseInputModule { }
+public class GazeInputModule : MonoBehaviour { }

@@ -9,7 +9,7 @@ namespace UnityEngine.AI
         public float stoppingDistance { get; set; }
         public float baseOffset { get; set; }
         public bool updateRotation { get; set; } = true;
-        public bool isStopped { get; set; }
+        internal bool isStopped { get; set; }
         public bool isOnNavMesh => isActiveAndEnabled;
         public Vector3 velocity { get; set; }
         public Vector3 nextPosition => transform.position;

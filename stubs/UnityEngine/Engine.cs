@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(MonoBehaviour mb, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
+        static readonly List<(MonoBehaviour mb, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static readonly Dictionary<MethodInfo, Func<object, object, object>> invokers = new Dictionary<MethodInfo, Func<object, object, object>>();
@@ -33,7 +33,6 @@ namespace UnityEngine
         static readonly Dictionary<Type, (int version, List<Object> found)> found = new Dictionary<Type, (int, List<Object>)>();
         public static int ActiveScene { get; private set; } = -1;
         public static IReadOnlyList<string> BuildList => scenes.Select(s => s.name).ToList();
-        internal static int SceneCount => scenes.Count;
 
         // ---- host side ----
         public static void AddScene(string name, Action build) => scenes.Add((name, build));
@@ -102,7 +101,6 @@ namespace UnityEngine
             foreach (GameObject go in Objects.Where(g => g.transform.parent == null && !g.dontDestroy).ToList()) DestroyNow(go);
             destroyQueue.RemoveAll(d => d.obj.destroyed);
             ActiveScene = index;
-            Time.levelLoadTime = Time.time;
             suspend++;
             try { scenes[index].build(); } finally { suspend--; }
             foreach (MonoBehaviour mb in behaviours.ToList()) Sync(mb);
@@ -204,7 +202,7 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
-            var c = new Coroutine { Owner = owner, Routine = routine };
+            var c = new Coroutine { Owner = owner };
             c.Stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -247,9 +245,8 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.Where(c => c.Owner == (object)owner && which(c)).ToList()) { c.Done = true; coroutines.Remove(c); }
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat) => invokes.Add((mb, method, Time.time + delay, repeat));
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay) => invokes.Add((mb, method, Time.time + delay));
         internal static void CancelInvoke(MonoBehaviour mb, string method) => invokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => i.mb == (object)mb && (method == null || i.method == method));
 
         static void RunInvokes()
         {
@@ -258,7 +255,6 @@ namespace UnityEngine
                 if (!invokes.Contains(inv) || inv.at > Time.time + 1e-5f) continue;
                 invokes.Remove(inv);
                 if (inv.mb.destroyed) continue;
-                if (inv.repeat >= 0) invokes.Add((inv.mb, inv.method, inv.at + Mathf.Max(inv.repeat, Time.deltaTime), inv.repeat));
                 Call(inv.mb, inv.method);
             }
         }

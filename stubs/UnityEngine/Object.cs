@@ -7,8 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    internal enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
     {
@@ -18,8 +17,7 @@ namespace UnityEngine
         internal string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => instanceId;
+        internal int GetInstanceID() => instanceId;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         static bool IsNull(Object o) => o is null || o.destroyed;
@@ -98,11 +96,9 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => activeSelf_ && !destroyed && (transform_.parent == null || transform_.parent.gameObject.activeInHierarchy);
         public bool active { get => activeInHierarchy; set => SetActive(value); }
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -125,8 +121,7 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-        public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
+        internal T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
 
         internal IEnumerable<GameObject> SelfAndDescendants(bool includeInactive)
         {
@@ -138,10 +133,8 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type type) => SelfAndDescendants(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => SelfAndDescendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => SelfAndDescendants(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform_; t != null; t = t.parent)
@@ -151,28 +144,13 @@ namespace UnityEngine
             }
             return default;
         }
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (Transform t = transform_; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
 
         public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
-        public void SendMessage(string method, object value, SendMessageOptions options)
+        internal void SendMessage(string method, object value, SendMessageOptions options)
         {
             if (!Engine.Send(this, method, value, value != null) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = transform_; t != null; t = t.parent) Engine.Send(t.gameObject, method, value, value != null);
-        }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject g in SelfAndDescendants(false).ToList()) Engine.Send(g, method, value, value != null);
         }
 
         public static GameObject Find(string name)
@@ -189,9 +167,6 @@ namespace UnityEngine
             }
             return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => Engine.Objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         public static GameObject CreatePrimitive(PrimitiveType type) => Engine.Primitive(type);
     }
 
@@ -204,24 +179,17 @@ namespace UnityEngine
         public Transform transform => gameObject_?.transform;
         public override string name { get => gameObject_.name; set => gameObject_.name = value; }
         public string tag { get => gameObject_.tag; set => gameObject_.tag = value; }
-        public bool CompareTag(string t) => gameObject_.tag == t;
+        internal bool CompareTag(string t) => gameObject_.tag == t;
         public T GetComponent<T>() => gameObject_.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject_.GetComponent(type);
         public Component GetComponent(string type) => gameObject_.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject_.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject_.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => gameObject_.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => gameObject_.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject_.GetComponentsInChildren<T>(includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject_.GetComponentsInChildren(type, includeInactive);
         public T GetComponentInParent<T>() => gameObject_.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>() => gameObject_.GetComponentsInParent<T>();
         public void SendMessage(string method) => gameObject_.SendMessage(method);
         public void SendMessage(string method, object value) => gameObject_.SendMessage(method, value);
-        public void SendMessage(string method, SendMessageOptions options) => gameObject_.SendMessage(method, options);
-        public void SendMessage(string method, object value, SendMessageOptions options) => gameObject_.SendMessage(method, value, options);
-        public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject_.SendMessageUpwards(method, value, options);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject_.BroadcastMessage(method, value, options);
     }
 
     public class Behaviour : Component
@@ -238,9 +206,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, onEnabled;
-        public bool useGUILayout { get; set; } = true;
-
-        public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
@@ -249,34 +214,18 @@ namespace UnityEngine
             var m = Engine.FindMethod(GetType(), method, value != null);
             return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
         }
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.Routine == routine);
-        public void StopCoroutine(string method) => Engine.StopCoroutines(this, c => c.Method == method);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 
-        public void Invoke(string method, float time) => Engine.AddInvoke(this, method, time, -1f);
-        public void InvokeRepeating(string method, float time, float repeatRate) => Engine.AddInvoke(this, method, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
-        public bool IsInvoking(string method) => Engine.IsInvoking(this, method);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
-    }
-
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => Activator.CreateInstance<T>();
+        public void Invoke(string method, float time) => Engine.AddInvoke(this, method, time);
     }
 
     public class YieldInstruction { }
-    public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
-    public class WaitForEndOfFrame : YieldInstruction { }
+    internal class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+    internal class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
+    internal class WaitForEndOfFrame : YieldInstruction { }
     public class WaitForFixedUpdate : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour Owner;
-        internal IEnumerator Routine;
-        internal string Method;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal object Waiting;
         internal float ResumeAt;
@@ -286,19 +235,10 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public RequireComponent(Type type) { } public RequireComponent(Type a, Type b) { } public RequireComponent(Type a, Type b, Type c) { }
     }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string item) { } }
 }

@@ -7,7 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
     public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
     [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
     [Flags]
@@ -16,7 +15,6 @@ namespace UnityEngine
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
         FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
     }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
     public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 
     public struct LayerMask
@@ -34,8 +32,6 @@ namespace UnityEngine
             if (!layers.TryGetValue(name, out i)) layers[name] = i = 8 + layers.Count;
             return i;
         }
-        public static string LayerToName(int layer) => layer < builtIn.Length ? builtIn[layer] : layers.FirstOrDefault(p => p.Value == layer).Key ?? "";
-        public static int GetMask(params string[] names) => names.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
     public struct RaycastHit
@@ -52,8 +48,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 
     public class Collision
@@ -64,27 +58,20 @@ namespace UnityEngine
         public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
         public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
-        public Vector3 impulse => relativeVelocity * (rigidbody != null ? rigidbody.mass : 1f);
     }
-
-    public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
 
     public abstract class Collider : Component
     {
         bool enabled_ = true;
         public bool enabled { get => enabled_; set { if (enabled_ != value) Engine.StateVersion++; enabled_ = value; } }
         public bool isTrigger { get; set; }
-        public PhysicMaterial material { get; set; }
-        public PhysicMaterial sharedMaterial { get => material; set => material = value; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        internal Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         /// <summary>Corners of the collider's local box.</summary>
         internal abstract Bounds LocalBox { get; }
         public Bounds bounds
         {
             get { return transform.WorldBox(LocalBox); }
         }
-        public Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
-        public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
         public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Physics.HitBox(this, bounds, ray, maxDistance, out hit);
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
     }
@@ -115,10 +102,9 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider
+    internal class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
         internal override Bounds LocalBox => (sharedMesh ?? GetComponent<MeshFilter>()?.sharedMesh)?.bounds ?? new Bounds(Vector3.zero, Vector3.one);
     }
 
@@ -132,17 +118,11 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        float fallSpeed;
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public float skinWidth { get; set; } = 0.08f;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
-        public bool detectCollisions { get; set; } = true;
         internal override Bounds LocalBox => new Bounds(center, new Vector3(radius * 2f, Mathf.Max(height, radius * 2f), radius * 2f));
 
         /// <summary>Moves by motion and stands on the first solid collider below instead of sinking into it.</summary>
@@ -170,92 +150,39 @@ namespace UnityEngine
                 }
             }
             isGrounded = (flags & CollisionFlags.Below) != 0;
-            collisionFlags = flags;
             transform.position = target;
             velocity = Time.deltaTime > 0 ? (target - start) / Time.deltaTime : Vector3.zero;
             return flags;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            fallSpeed = isGrounded ? 0f : fallSpeed + Physics.gravity.y * Time.deltaTime;
-            Move(new Vector3(speed.x, fallSpeed, speed.z) * Time.deltaTime);
-            return isGrounded;
         }
     }
 
     public class Rigidbody : Component
     {
-        internal Vector3 force, torque;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
+        internal float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public bool freezeRotation { get; set; }
-        public bool detectCollisions { get; set; } = true;
-        public float maxAngularVelocity { get; set; } = 7f;
-        public float sleepThreshold { get; set; } = 0.005f;
+        internal bool freezeRotation { get; set; }
+        internal float maxAngularVelocity { get; set; } = 7f;
         public RigidbodyConstraints constraints { get; set; }
-        public RigidbodyInterpolation interpolation { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public Vector3 centerOfMass { get; set; }
         public Vector3 inertiaTensor { get; set; } = Vector3.one;
-        public Vector3 worldCenterOfMass => transform.TransformPoint(centerOfMass);
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
-        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-        public void AddForce(Vector3 f, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: force += f; break;
-                case ForceMode.Acceleration: force += f * mass; break;
-                case ForceMode.Impulse: velocity += f / mass; break;
-                case ForceMode.VelocityChange: velocity += f; break;
-            }
-        }
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(f), mode);
-        public void AddForceAtPosition(Vector3 f, Vector3 position, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(f, mode);
-            AddTorque(Vector3.Cross(position - worldCenterOfMass, f), mode);
-        }
-        public void AddTorque(Vector3 t) => AddTorque(t, ForceMode.Force);
-        public void AddTorque(Vector3 t, ForceMode mode)
-        {
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) torque += t; else angularVelocity += mode == ForceMode.Impulse ? t / mass : t;
-        }
-        public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(t), mode);
-        /// <summary>Pushes away from the centre, weaker with distance, nothing beyond the radius.</summary>
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
-        {
-            Vector3 d = worldCenterOfMass - (explosionPosition - Vector3.up * upwardsModifier);
-            float dist = d.magnitude;
-            if (explosionRadius > 0 && dist > explosionRadius) return;
-            float falloff = explosionRadius > 0 ? 1f - dist / explosionRadius : 1f;
-            AddForce((dist > 1e-4f ? d / dist : Vector3.up) * explosionForce * falloff, mode);
-        }
         public void MovePosition(Vector3 p) => transform.position = p;
         public void MoveRotation(Quaternion r) => transform.rotation = r;
-        public Vector3 GetPointVelocity(Vector3 p) => velocity + Vector3.Cross(angularVelocity, p - worldCenterOfMass);
-        public Vector3 GetRelativePointVelocity(Vector3 p) => GetPointVelocity(transform.TransformPoint(p));
-        public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
-        public bool IsSleeping() => velocity.sqrMagnitude < sleepThreshold && angularVelocity.sqrMagnitude < sleepThreshold;
 
         internal void Step(float dt)
         {
-            if (isKinematic) { force = torque = Vector3.zero; return; }
-            Vector3 v = velocity + force / mass * dt;
+            if (isKinematic) return;
+            Vector3 v = velocity;
             if (useGravity) v += Physics.gravity * dt;
             v *= 1f / (1f + drag * dt);
-            Vector3 w = (angularVelocity + torque / mass * dt) * (1f / (1f + angularDrag * dt));
-            force = torque = Vector3.zero;
+            Vector3 w = angularVelocity * (1f / (1f + angularDrag * dt));
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
@@ -272,16 +199,14 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
+        internal const int IgnoreRaycastLayer = 4;
+        internal const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-        public static bool queriesHitTriggers { get; set; } = true;
+        internal static bool queriesHitTriggers { get; set; } = true;
         static readonly HashSet<(Collider, Collider)> ignoredPairs = new HashSet<(Collider, Collider)>();
-        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         static Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool>();
 
-        internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); queriesHitTriggers = true; ignoredPairs.Clear(); ignoredLayers.Clear(); contacts.Clear(); }
+        internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); queriesHitTriggers = true; ignoredPairs.Clear(); contacts.Clear(); }
         static (int version, List<Collider> list) live;
         internal static List<Collider> LiveColliders()
         {
@@ -295,12 +220,6 @@ namespace UnityEngine
             if (ignore) { ignoredPairs.Add((a, b)); ignoredPairs.Add((b, a)); }
             else { ignoredPairs.Remove((a, b)); ignoredPairs.Remove((b, a)); }
         }
-        public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-        {
-            if (ignore) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); }
-            else { ignoredLayers.Remove((a, b)); ignoredLayers.Remove((b, a)); }
-        }
-        public static bool GetIgnoreLayerCollision(int a, int b) => ignoredLayers.Contains((a, b));
 
         // ---- queries ----
         internal static bool HitBox(Collider c, Bounds b, Ray ray, float maxDistance, out RaycastHit hit)
@@ -352,24 +271,12 @@ namespace UnityEngine
             => Cast(origin, Vector3.zero, direction, maxDistance, layerMask, q).ToArray();
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, q);
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => Raycast(start, end - start, (end - start).magnitude, layerMask, q);
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => Raycast(start, end - start, out hit, (end - start).magnitude, layerMask, q);
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => First(Cast(origin, Vector3.one * radius, direction, maxDistance, layerMask, q), out hit);
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => SphereCast(ray.origin, radius, ray.direction, out hit, maxDistance, layerMask, q);
         public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
         {
             Vector3 half = (point2 - point1) * 0.5f;
             Vector3 extents = new Vector3(Mathf.Abs(half.x), Mathf.Abs(half.y), Mathf.Abs(half.z)) + Vector3.one * radius;
             return First(Cast((point1 + point2) * 0.5f, extents, direction, maxDistance, layerMask, q), out hit);
         }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => LiveColliders().Where(c => Accept(c, layerMask, q) && c.bounds.SqrDistance(position) <= radius * radius).ToArray();
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => OverlapSphere(position, radius, layerMask, q).Length > 0;
 
         // ---- the fixed step ----
         internal static void Step(float dt)
@@ -393,7 +300,7 @@ namespace UnityEngine
                     bool moving = trigger ? ra != null || rb != null || a is CharacterController || b is CharacterController
                                           : (ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic);
                     if (!moving || (ra != null && ra == rb) || ignoredPairs.Contains((a, b))
-                        || ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer)) || !boxes[i].Intersects(boxes[j])) continue;
+                        || !boxes[i].Intersects(boxes[j])) continue;
                     var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
                     now[key] = trigger;
                 }
@@ -419,8 +326,8 @@ namespace UnityEngine
             Bounds ba = a.bounds, bb = b.bounds;
             Vector3 point = (Vector3.Max(ba.min, bb.min) + Vector3.Min(ba.max, bb.max)) * 0.5f;
             Vector3 normal = (ba.center - bb.center).normalized;
-            Deliver(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = a, otherCollider = b } } });
-            Deliver(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = point, normal = -normal, thisCollider = b, otherCollider = a } } });
+            Deliver(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = point, normal = normal } } });
+            Deliver(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = point, normal = -normal } } });
         }
 
         static void Deliver(Collider self, string message, object arg)

@@ -40,19 +40,13 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; properties = new Dictionary<string, object>(source.properties); }
-        public Shader shader { get; set; }
+        public Material(Shader shader) { }
+        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; properties = new Dictionary<string, object>(source.properties); }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public void SetColor(string name, Color value) { if (name == "_Color") color = value; else properties[name] = value; }
         public Color GetColor(string name) => name == "_Color" ? color : properties.TryGetValue(name, out object v) ? (Color)v : Color.white;
-        public void SetFloat(string name, float value) => properties[name] = value;
         public void SetTextureOffset(string name, Vector2 offset) { if (name == "_MainTex") mainTextureOffset = offset; else properties[name + "_ST"] = offset; }
-        public float GetFloat(string name) => properties.TryGetValue(name, out object v) ? (float)v : 0f;
-        public bool HasProperty(string name) => name == "_Color" || name == "_MainTex" || properties.ContainsKey(name);
     }
 
     public class Renderer : Component
@@ -64,7 +58,7 @@ namespace UnityEngine
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
         public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set => sharedMaterials = new[] { value }; }
-        public Material[] sharedMaterials { get => shared; set { shared = value ?? new Material[0]; instanced = null; } }
+        internal Material[] sharedMaterials { get => shared; set { shared = value ?? new Material[0]; instanced = null; } }
         /// <summary>Like Unity, the first read makes this renderer's own copies of its materials.</summary>
         public Material[] materials
         {
@@ -154,11 +148,10 @@ namespace UnityEngine
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f);
         public static bool fog { get; set; }
         public static float fogDensity { get; set; } = 0.01f;
-        public static Color fogColor { get; set; } = Color.gray;
         public static float ambientIntensity { get; set; } = 1f;
         public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
         public static Material skybox { get; set; }
-        internal static void Reset() { ambientLight = new Color(0.2f, 0.2f, 0.2f); ambientIntensity = 1f; fog = false; fogDensity = 0.01f; fogColor = Color.gray; fogMode = FogMode.ExponentialSquared; skybox = null; }
+        internal static void Reset() { ambientLight = new Color(0.2f, 0.2f, 0.2f); ambientIntensity = 1f; fog = false; fogDensity = 0.01f; fogMode = FogMode.ExponentialSquared; skybox = null; }
     }
 }
 

@@ -13,17 +13,11 @@ namespace UnityEngine
     {
         static float scale = 1f;
         internal static bool inFixedStep;
-        internal static float levelLoadTime;
         static float frameDelta;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float fixedTime => time;
+        internal static float unscaledTime { get; private set; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
-        public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float smoothDeltaTime => frameDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get => scale; set => scale = Mathf.Max(0f, value); }
         internal static void Advance(float frame)
@@ -33,10 +27,9 @@ namespace UnityEngine
             time += frameDelta;
             unscaledTime += frame;
         }
-        internal static void Reset() { scale = 1f; time = unscaledTime = frameDelta = levelLoadTime = 0f; frameCount = 0; fixedDeltaTime = 0.02f; inFixedStep = false; }
+        internal static void Reset() { scale = 1f; time = unscaledTime = frameDelta = 0f; frameCount = 0; fixedDeltaTime = 0.02f; inFixedStep = false; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
     public enum SystemLanguage
     {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
@@ -60,12 +53,7 @@ namespace UnityEngine
         }
         public static string dataPath => DataRoot;
         public static string persistentDataPath => DataRoot;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isMobilePlatform => false;
-        public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static string version => "1.0";
 
         public static SystemLanguage systemLanguage
@@ -80,13 +68,10 @@ namespace UnityEngine
             }
         }
 
-        public static int loadedLevel => Engine.ActiveScene;
         public static string loadedLevelName => Engine.ActiveScene < 0 ? "" : Engine.BuildList[Engine.ActiveScene];
-        public static int levelCount => Engine.SceneCount;
         public static void LoadLevel(string name) => Engine.LoadScene(name);
         public static void LoadLevel(int index) => Engine.LoadScene(index);
         public static void Quit() { Engine.QuitRequested = true; }
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static class PlayerPrefs
@@ -112,17 +97,8 @@ namespace UnityEngine
         static string Get(string key, char type) => Values.TryGetValue(key, out string v) && v.Length > 0 && v[0] == type ? v.Substring(2) : null;
 
         public static void SetString(string key, string value) => Set(key, "s:" + value);
-        public static void SetInt(string key, int value) => Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
-        public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) { string v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) { string v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         internal static void Reset() { values = null; loadedFrom = null; }
     }
@@ -180,16 +156,10 @@ namespace UnityEngine
         public static bool GetKey(string key) => Held(key);
         public static bool GetKeyDown(KeyCode key) => Down(key.ToString());
         public static bool GetKeyDown(string key) => Down(key);
-        public static bool GetKeyUp(KeyCode key) => Up(key.ToString());
-        public static bool GetKeyUp(string key) => Up(key);
         public static bool GetButton(string button) => Held(button);
         public static bool GetButtonDown(string button) => Down(button);
         public static bool GetButtonUp(string button) => Up(button);
-        public static bool GetMouseButton(int button) => Held("Mouse" + button);
         public static bool GetMouseButtonDown(int button) => Down("Mouse" + button);
-        public static bool GetMouseButtonUp(int button) => Up("Mouse" + button);
-        public static bool anyKey => states.Values.Any(s => s.held);
-        public static bool anyKeyDown => states.Values.Any(s => s.down == frame);
         public static Vector3 mousePosition { get; set; }
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
@@ -204,7 +174,6 @@ namespace UnityEngine
             if (axis == "Jump") return Held("Space") ? 1f : 0f;
             return 0f;
         }
-        public static float GetAxisRaw(string axis) => GetAxis(axis);
     }
 
     public struct Touch { public Vector2 position { get; set; } }
@@ -249,18 +218,11 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message, Object context) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.WriteLine(message);
-        public static void LogError(object message, Object context) => Console.WriteLine(message);
-        public static void LogException(Exception e) => Console.WriteLine(e);
+        internal static void LogError(object message) => Console.WriteLine(message);
+        internal static void LogException(Exception e) => Console.WriteLine(e);
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 
     public static class QualitySettings
@@ -270,24 +232,13 @@ namespace UnityEngine
         public static int GetQualityLevel() => level;
         public static void SetQualityLevel(int index) => SetQualityLevel(index, true);
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = Mathf.Clamp(index, 0, names.Length - 1);
-        public static float shadowDistance { get; set; } = 150f;
-        public static float lodBias { get; set; } = 1f;
-        public static int vSyncCount { get; set; }
-        public static int antiAliasing { get; set; }
-        internal static void Reset() { level = 3; shadowDistance = 150f; lodBias = 1f; vSyncCount = 0; antiAliasing = 0; }
+        internal static void Reset() { level = 3; }
     }
-
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
 
     public static class Screen
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static float dpi => 96f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static bool lockCursor { get; set; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
 }

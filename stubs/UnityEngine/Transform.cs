@@ -54,7 +54,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public bool hasChanged { get; set; }
 
         internal void ReplaceWith(Transform other)
         {
@@ -94,7 +93,7 @@ namespace UnityEngine
             get { UpdateWorld(); return worldRotation; }
             set => localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value;
         }
-        public Vector3 lossyScale => parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale);
+        internal Vector3 lossyScale => parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale);
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
@@ -110,11 +109,8 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
+        internal Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(Vector3 t, Space space) => position += space == Space.Self ? TransformDirection(t) : t;
@@ -136,12 +132,6 @@ namespace UnityEngine
             if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 point) => LookAt(point, Vector3.up);
@@ -162,20 +152,13 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) => Find(path);
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parent_) if (t == p) return true; return false; }
+        internal bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parent_) if (t == p) return true; return false; }
         public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null, true); }
-        public int GetSiblingIndex() => parent_ == null ? 0 : parent_.children.IndexOf(this);
-        public void SetSiblingIndex(int index) { if (parent_ == null) return; parent_.children.Remove(this); parent_.children.Insert(Mathf.Clamp(index, 0, parent_.children.Count), this); }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
         public void GetLocalCorners(Vector3[] corners)

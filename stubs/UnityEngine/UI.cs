@@ -1,29 +1,16 @@
 // Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events) and TextMesh: plain state holders that the host
 // reads (the `screen` command) and clicks (Button.onClick).
 using System.Collections.Generic;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-    }
-
-    public class UnityEvent<T0>
-    {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
     }
 }
 
@@ -41,13 +28,12 @@ namespace UnityEngine
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
-        public float characterSize { get; set; } = 1f;
     }
 }
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
         public RectTransform rectTransform => transform as RectTransform;
@@ -63,7 +49,7 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
     }
@@ -73,10 +59,4 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : Events.UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
-}
-
-namespace UnityEngine.EventSystems
-{
-    public class UIBehaviour : MonoBehaviour { }
-    public abstract class BaseInputModule : UIBehaviour { }
 }
