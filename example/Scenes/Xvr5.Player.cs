@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using RALNEVAN.Characters.FirstPerson;
 using RALNEVAN.Generic;
 using RALNEVAN.OneClickWeaponCreator;
+using UnityStandardAssets.ImageEffects;
 
 namespace Example
 {
@@ -199,15 +200,5 @@ namespace Example
             Obj("YSensitibitySlider", options.transform).AddComponent<Slider>();
             hud.AddComponent<MainHUD>();
         }
-
-        // the camera's image effects (placeholders) that PostProcessHandler finds by name
-        class DepthOfField : MonoBehaviour { }
-        class EdgeDetection : MonoBehaviour { }
-        class ScreenSpaceAmbientOcclusion : MonoBehaviour { }
-        class SepiaTone : MonoBehaviour { }
-        class BloomOptimized : MonoBehaviour { }
-        class NoiseAndGrain : MonoBehaviour { }
-        class Grayscale : MonoBehaviour { }
-        class Blur : MonoBehaviour { }
     }
 }
