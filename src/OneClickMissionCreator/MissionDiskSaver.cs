@@ -103,7 +103,7 @@ namespace RALNEVAN.OneClickMissionCreator
 			return configPath;
 		}
 		
-		private void CreateFileIfNotExists(string filePath)
+		internal static void CreateFileIfNotExists(string filePath)
 		{
 		    try
 		    {

@@ -105,24 +105,9 @@ namespace RALNEVAN.OneClickMissionCreator
 			string configPath = folderPath + configFileName;
 
 			System.IO.Directory.CreateDirectory(folderPath);
-			CreateFileIfNotExists(configPath);
+			MissionDiskSaver.CreateFileIfNotExists(configPath);
 
 			return configPath;
-		}
-
-		private void CreateFileIfNotExists(string filePath)
-		{
-			try
-			{
-				StreamReader sr = new StreamReader(filePath);
-				sr.Read();
-				sr.Close();
-			}
-			catch (Exception)
-			{
-				StreamWriter sw = new StreamWriter(filePath);
-				sw.Close();
-			}
 		}
 
 		// A missing line (end of file) gives def.
