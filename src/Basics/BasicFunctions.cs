@@ -171,40 +171,31 @@ namespace RALNEVAN.Basics
 
 		public static GenericVehicleController GetParentGenericVehicleController(Transform t)
 		{
-			for (Transform t2 = t; t2 != null; t2 = t2.parent)
-			{
-				GenericVehicleController actualGVC = t2.gameObject.GetComponent<GenericVehicleController>();
-				if (actualGVC)
-				{
-					return actualGVC;
-				}
-			}
-
-			return null;
+			return GetParentComponent<GenericVehicleController>(t);
 		}
 
 		public static MainCharacter GetParentMainCharacter(Transform t)
 		{
-			for (Transform t2 = t; t2 != null; t2 = t2.parent)
-			{
-				MainCharacter actualMC = t2.gameObject.GetComponent<MainCharacter>();
-				if (actualMC)
-				{
-					return actualMC;
-				}
-			}
-
-			return null;
+			return GetParentComponent<MainCharacter>(t);
 		}
 
 		public static GenericEnemyBase GetParentGenericEnemyBase(Transform t)
 		{
+			return GetParentComponent<GenericEnemyBase>(t);
+		}
+
+		/// <summary>
+		/// The nearest T on t itself or up through its parents, inactive ones included; null past
+		/// the root.
+		/// </summary>
+		static T GetParentComponent<T>(Transform t) where T : Component
+		{
 			for (Transform t2 = t; t2 != null; t2 = t2.parent)
 			{
-				GenericEnemyBase actualGEB = t2.gameObject.GetComponent<GenericEnemyBase>();
-				if (actualGEB)
+				T found = t2.gameObject.GetComponent<T>();
+				if (found)
 				{
-					return actualGEB;
+					return found;
 				}
 			}
 
