@@ -7,11 +7,20 @@ namespace RALNEVAN.SMS
     public class TrafficVehicleHandlerExtended : TrafficVehicleHandler
 	{
 		bool weHaveToAddComponents = true;
+		int handledGenericObjectCount = 0;
 
 		protected override void UpdateExtended()
 		{
+			// Pooled vehicles register only when first switched on, so a changed list has new ones.
+			if (genericObjectList.Count != handledGenericObjectCount)
+			{
+				handledGenericObjectCount = genericObjectList.Count;
+				weHaveToAddComponents = true;
+			}
+
 			if (weHaveToAddComponents)
 			{
+				weHaveToAddComponents = false;
 				for (int i = 0; i < genericObjectList.Count; i++)
 				{
 					if (genericObjectList[i].GetComponent<CarTrafficVehicle>() && !genericObjectList[i].GetComponent<SandboxMegaSystem.ManageableVehicleExtended>())
