@@ -1,6 +1,6 @@
 // The 3D menu (RFPSMP2's MenuHandler): pages of MenuButton3D cubes 120 apart along x (scene, detail level,
 // difficulty, version notes) seen by the MenuCamera, and the MenuButton2D Back / Continue on the screen.
-// The weapon pack's SceneConnector loads the chosen level; it starts at build index 1, so the loader here
+// The weapon pack's SceneConnector loads the chosen level; it starts at build index 1, so the loader (Scenes.cs)
 // sends it back to this scene once, as the product's loader scene would.
 using RALNEVAN.OneClickWeaponCreator;
 using RALNEVAN.RFPSMP2;
@@ -54,12 +54,6 @@ namespace Example
             button.transform.localPosition = new Vector3(page - 5 + 2.5f * slot, 0, 0);
             button.AddComponent<MenuButton3D>();
             Obj(name + "_Label", new Vector3(0, -1.5f, 0), button.transform).AddComponent<TextMesh>().text = label;
-        }
-
-        /// <summary>The loader's part: the SceneConnector goes to its first level, here this menu.</summary>
-        class MenuLoader : MonoBehaviour
-        {
-            void Start() => SceneConnector.Singleton.GoToLevelByIndex(Engine.ActiveScene);
         }
     }
 }

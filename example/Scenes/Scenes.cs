@@ -55,5 +55,11 @@ namespace Example
             if (labelName != null) Label(labelName, button.transform);
             return button;
         }
+
+        /// <summary>The loader's part: the SceneConnector goes to its first level, here the scene that holds this loader.</summary>
+        class MenuLoader : MonoBehaviour
+        {
+            void Start() => RALNEVAN.OneClickWeaponCreator.SceneConnector.Singleton.GoToLevelByIndex(Engine.ActiveScene);
+        }
     }
 }

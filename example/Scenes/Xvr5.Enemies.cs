@@ -17,8 +17,8 @@ namespace Example
             Obj("BasicCounters", area).AddComponent<BasicCounters>();
 
             // the animated enemy: a capsule that takes the hits, a controller at its feet, an animated "Character"
-            // with a random material, the killer element in front of it (which bullets' rays go through) and the
-            // pieces it bursts into
+            // with a random material and a randomized body, the killer element in front of it (which bullets' rays go
+            // through) and the pieces it bursts into
             GameObject mecanim = Body("MecanimEnemy", PrimitiveType.Capsule, Vector3.zero, prefabs);
             mecanim.AddComponent<NavMeshAgent>();
             CharacterController feet = mecanim.AddComponent<CharacterController>();
@@ -36,6 +36,15 @@ namespace Example
             MaterialRandomizer skins = character.AddComponent<MaterialRandomizer>();
             skins.materialList.Add(new Material((Shader)null) { name = "ZombieSkinA" });
             skins.materialList.Add(new Material((Shader)null) { name = "ZombieSkinB" });
+            // a random look on each respawn: the body's material and mesh, and a mirrored Character half the time
+            EnemyRandomizer looks = character.AddComponent<EnemyRandomizer>();
+            looks.baseMesh = Obj("Body", character.transform);
+            looks.baseMesh.AddComponent<SkinnedMeshRenderer>();
+            foreach (string look in new[] { "ZombieA", "ZombieB" })
+            {
+                looks.materialList.Add(new Material((Shader)null) { name = look });
+                looks.meshList.Add(new Mesh { name = look });
+            }
             BoxCollider claws = Obj("EnemyKillerElement", new Vector3(0, 0, 1.2f), character.transform).AddComponent<BoxCollider>();
             claws.isTrigger = true;
             claws.size = new Vector3(1, 1.5f, 1);

@@ -35,10 +35,10 @@ namespace Example
                 if (!seat.GetComponent<GenericMainCharacter>())
                     seat.gameObject.AddComponent<GenericMainCharacter>().controllableType = GenericMainCharacter.cControllableType.land;
 
-            // get cash: 600 more money saved (the pedestrians drop it); an ad is asked for at the end
+            // get cash: 200 more money saved (the pedestrians drop 100 or more each); an ad is asked for at the end
             Mission_GetCash cash = Marker<Mission_GetCash>("Mission_GetCash", 1, new Vector3(3, 0, 0), area,
-                "GET 600$ MORE");
-            cash.cashTarget = 600;
+                "GET 200$ MORE");
+            cash.cashTarget = 200;
             cash.showAdsOnEnd = true;
 
             // kill someone: two soldiers come back when it starts; the two people near them must live

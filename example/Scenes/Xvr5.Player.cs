@@ -102,6 +102,7 @@ namespace Example
             capsule.center = new Vector3(0, 1, 0);
             capsule.radius = 0.4f;
             hitBox.AddComponent<Rigidbody>().isKinematic = true;
+            if (!ai) hitBox.AddComponent<RALNEVAN.RFPSMP2.CharacterRigidBodyController>();
 
             MainCharacter character = root.AddComponent<MainCharacter>();
             character.AIEnabled = ai;
@@ -147,7 +148,10 @@ namespace Example
                 weapon.aimFOV = w.fov;
                 weapon.Dispersion = w.perShot > 1 ? 0.1f : 0.02f;
                 weapon.shootSound = new AudioClip(go.name + "Shot", 0.3f);
-                Obj("Model", go.transform).AddComponent<MeshRenderer>();
+                GameObject model = Obj("Model", go.transform);
+                model.AddComponent<MeshRenderer>();
+                // the machine gun's barrels spin while the player fires
+                if (w.type == GenericWeapon.WeaponType.machinegun) model.AddComponent<OnShootingRotator>().rotationVector = new Vector3(0, 0, 20);
                 Obj("LaunchZone", new Vector3(0, 0, 0.8f), go.transform).AddComponent<MeshRenderer>();
                 Obj("WeaponFlash", new Vector3(0, 0, 0.8f), go.transform).AddComponent<MeshRenderer>().enabled = false;
                 yield return weapon;

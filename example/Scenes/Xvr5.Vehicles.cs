@@ -20,6 +20,7 @@ namespace Example
             chase.tag = "MainCamera";
             chase.AddComponent<Camera>();
             chase.AddComponent<CarCamera>();
+            chase.AddComponent<RALNEVAN.Basics.WeAreTheMainCamera>();
 
             GameObject vehicle = Obj("Vehicle", new Vector3(8, 0, 5));
             GameObject real = Obj("Real", vehicle.transform);

@@ -3,7 +3,7 @@
 // beacon lights, a neon sign, a billboard and a scarecrow with a scaled bone; props switched by distance and by chance,
 // debug probes shown while F is held; set-up helpers (platform hiders, origin movers, a timed smoke, pre-run
 // particles, a terrain); TextMesh signs; a crate that follows its ground contact. On the player's rig (when it exists):
-// the main camera, step sounds, the look sensitivities, the jump bob and the receiver of its model's animation events.
+// each playable character's main camera, step sounds, the look sensitivities, the jump bob and the receiver of its model's animation events.
 using System.Reflection;
 using RALNEVAN.Basics;
 using RALNEVAN.Characters.FirstPerson;
@@ -116,7 +116,10 @@ namespace Example
             // jump bob's curve, and the receiver of the animation events of its model
             GameObject player = GameObject.Find("MainCharacter");
             if (player == null) return;
-            BasicFunctions.GetGameObjectInChildsByName(player.transform, "FirstPersonCamera").AddComponent<WeAreTheMainCamera>();
+            // each playable character's camera counts while it is on; the first one's comes on last, so it counts at the start
+            var playable = Object.FindObjectOfType<MainCharactersHandler>().MainCharactersList;
+            for (int i = playable.Count - 1; i >= 0; i--)
+                playable[i].transform.Find("FirstPersonCamera").gameObject.AddComponent<WeAreTheMainCamera>();
             player.AddComponent<AudioSource>().clip = new AudioClip("Steps", 0.4f);
             player.AddComponent<PlayerMovementSound>();
             player.AddComponent<RALNEVANSentibityModifierForMobile>();

@@ -1,6 +1,6 @@
 /*
  * Decides which camera counts as the active one. The camera on this object stores itself in a
- * static field. RealCamera returns an assigned primaryCamera if there is one, otherwise that
+ * static field each time it comes on. RealCamera returns an assigned primaryCamera if there is one, otherwise that
  * stored camera, and Camera.main when no camera has been stored.
  */
 using UnityEngine;
@@ -12,7 +12,7 @@ namespace RALNEVAN.Basics
         public static Camera primaryCamera = null;
         private static Camera realCamera;
 
-        void Awake()
+        void OnEnable()
         {
             realCamera = GetComponent<Camera>();
         }

@@ -36,13 +36,13 @@ namespace RALNEVAN.RFPSMP2
                 GenericEnemyBase gas2 = col.gameObject.GetComponent<GenericEnemyBase>();
                 if (gas2)
                 {
-                    // Speed defaults to 100 when this object has no CarController, so such parts
-                    // kill on any hit. With a CarController, CurrentSpeed must exceed 1; a speed
+                    // Speed defaults to 100 when no CarController is on this part or above it, so such
+                    // parts kill on any hit. With a CarController, CurrentSpeed must exceed 1; a speed
                     // of 0.5, for example, spares the enemy.
                     float s = 100.0f;
-                    if (GetComponent<CarController>())
+                    if (GetComponentInParent<CarController>())
                     {
-                        s = GetComponent<CarController>().CurrentSpeed;
+                        s = GetComponentInParent<CarController>().CurrentSpeed;
                     }
                     if (s > 1)
                     {

@@ -12,6 +12,7 @@ namespace RALNEVAN.SMS
 		GameObject MainCharacterScaryZone;
 		float MainCharacterScaryZoneTimer = 0f;
 		bool weHaveToAddComponents = true;
+		int handledGenericObjectCount = 0;
 
 		protected override void AwakeExtended()
 		{
@@ -68,6 +69,13 @@ namespace RALNEVAN.SMS
 					MainCharacterScaryZone.transform.position = RALNEVAN.Basics.BasicDefines.TOO_FAR_POSITION;
 				}
 				MainCharacterScaryZoneTimer -= Time.deltaTime;
+			}
+
+			// Pedestrians that register later (a mission's crowd) make a changed list.
+			if (genericObjectList.Count != handledGenericObjectCount)
+			{
+				handledGenericObjectCount = genericObjectList.Count;
+				weHaveToAddComponents = true;
 			}
 
 			if (weHaveToAddComponents)

@@ -220,6 +220,7 @@ namespace UnityEngine
             if (ignore) { ignoredPairs.Add((a, b)); ignoredPairs.Add((b, a)); }
             else { ignoredPairs.Remove((a, b)); ignoredPairs.Remove((b, a)); }
         }
+        public static bool GetIgnoreCollision(Collider a, Collider b) => ignoredPairs.Contains((a, b));
 
         // ---- queries ----
         internal static bool HitBox(Collider c, Bounds b, Ray ray, float maxDistance, out RaycastHit hit)

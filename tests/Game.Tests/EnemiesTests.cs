@@ -136,6 +136,8 @@ namespace Game.Tests
             Assert.Equal(new[] { "GeneralEnemy", "MecanimEnemy" }, container.Cast<Transform>().Select(t => t.name).OrderBy(n => n));
             MecanimEnemy zombie = Zombie;
             Vector3 spawn = Play.Find("EnemyRespawner").transform.position;
+            SkinnedMeshRenderer body = zombie.transform.Find("Character").Find("Body").GetComponent<SkinnedMeshRenderer>();
+            body.sharedMesh = null;
             Play.Do("wait 1");
 
             // blown into pieces
@@ -151,6 +153,9 @@ namespace Game.Tests
             Assert.True(zombie.transform.Find("Character").gameObject.activeSelf);
             Assert.Equal(0, Play.Find("_MEAT_PIECES").transform.childCount);
             Assert.True(zombie.GetComponent<CapsuleCollider>().enabled);
+            // a new look from the randomizer's lists
+            Assert.Contains(body.sharedMesh.name, new[] { "ZombieA", "ZombieB" });
+            Assert.Contains(body.sharedMaterial.name, new[] { "ZombieA", "ZombieB" });
             Assert.Empty(Engine.Errors);
         }
 

@@ -49,7 +49,7 @@ namespace Game.Tests
             Run();
             Mission_GetCash cash = Mission<Mission_GetCash>();
             Stand(cash.transform.position);
-            Assert.Equal("GET 600$ MORE", Play.Text("MissionDescriptionText"));
+            Assert.Equal("GET 200$ MORE", Play.Text("MissionDescriptionText"));
             Stand(Vector3.zero);
             Play.Do("wait 0.3");
             Assert.Null(Play.Text("MissionDescriptionText"));
@@ -143,19 +143,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GetCashShowsTheMoneyLeftAndFinishesAtTheStartPlusTheTarget()
+        public void GetCashShowsTheMoneyLeftAndFinishesWhenThePlayerWalksIntoTwoMoneyDrops()
         {
             Run();
             MissionHandler.Singleton.IncreasePlayerMoney(100);
             Mission_GetCash cash = Begin<Mission_GetCash>();
             Play.Do("wait 2.1");
-            Assert.Equal("600$ left!", Play.Text("MissionMinimalInformationText"));
-            MissionHandler.Singleton.IncreasePlayerMoney(450);
-            Play.Do("frames 1");
-            Assert.Equal("150$ left!", Play.Text("MissionMinimalInformationText"));
-            Assert.Equal(GenericMission.cState.working, cash.state);
-            MissionHandler.Singleton.IncreasePlayerMoney(150);
-            Play.Do("frames 2");
+            Assert.Equal("200$ left!", Play.Text("MissionMinimalInformationText"));
+            RALNEVAN.SMS.CatchableItemsHandler.Singleton.probabilityToThrowSomething = 100;
+            for (int i = 1; i <= 2; i++)
+            {
+                Play.Find("Pedestrian" + i).GetComponent<RALNEVAN.PACS.PedestrianIndividual>().ReceiveHit(null, Vector3.zero, Vector3.zero, 100, 0);
+                Vector3 drop = UnityEngine.Object.FindObjectOfType<RALNEVAN.SMS.CatchableItem>().transform.position;
+                Stand(new Vector3(drop.x, 0, drop.z));
+            }
             Assert.Equal(GenericMission.cState.finishing, cash.state);
         }
 
@@ -190,15 +191,19 @@ namespace Game.Tests
             Mission_KillSomeone kill = Begin<Mission_KillSomeone>();
             Play.Do("frames 1");
             kill.enemyList[0].ReceiveAttack(1000, "test");
-            kill.crowdList[1].ReceiveHit(null, Vector3.zero, Vector3.zero, 100, 1);
-            Play.Do("frames 1");
+            // the basic gun takes 25 a shot: the fourth kills the crowd member ahead, who runs towards the dead soldier
+            Vector3 crowd = kill.crowdList[0].transform.position;
+            Stand(new Vector3(crowd.x, 0, crowd.z - 8));
+            for (int i = 0; i < 4; i++) Play.Do("press Action", "wait 0.35");
+            Assert.True(kill.crowdList[0].GetDead());
             Assert.Equal("Mission failed", Info);
             Assert.Equal(GenericMission.cState.inactive, kill.state);
             Assert.All(kill.enemyList, e => Assert.False(e.gameObject.activeSelf));
 
-            Play.Do("key M", "frames 2");
+            Begin<Mission_KillSomeone>();
+            Play.Do("frames 1");
             Assert.Equal(GenericMission.cState.working, kill.state);
-            Assert.False(kill.crowdList[1].GetDead());
+            Assert.False(kill.crowdList[0].GetDead());
             Assert.False(kill.enemyList[0].GetDeadState());
             Assert.Equal("2 ENEMIES STILL ALIVE!", Info);
         }

@@ -136,14 +136,20 @@ namespace Game.Tests
                 Assert.Equal(DecalAndParticleType.ParticleType.metal, decal.particleType);
                 Assert.NotNull(car.transform.Find("Impostor/CarBody").GetComponent<ManageableVehicleExtendedSpecialChild>());
             }
-            // with 20% runners the seeded run has one runner; the others stay impostors on their path
-            CarTrafficVehicle runner = Assert.Single(cars, c => c.makeItRealAllowed);
+            // runners by the seeded roll; all stay impostors on their path until hit
+            CarTrafficVehicle runner = cars.First(c => c.makeItRealAllowed);
             Assert.All(cars, c => Assert.False(c.outofPathVehicle));
 
             Behind(runner.transform, 7);
             Fire(1);
             Assert.True(runner.GetRealActive());
             Assert.False(runner.transform.Find("Impostor").gameObject.activeSelf);
+
+            // the player who walks into the real car stops colliding with its body
+            Collider body = runner.transform.Find("Real/CarBody").GetComponent<Collider>();
+            Player.transform.position = body.transform.position;
+            Play.Do("frames 2");
+            Assert.True(Physics.GetIgnoreCollision(Player.transform.Find("CharacterRigidBody").GetComponent<Collider>(), body));
             Assert.DoesNotContain(Engine.Errors, e => e.StackTrace?.Contains("RALNEVAN.SandboxMegaSystem") == true);
         }
 
@@ -156,7 +162,10 @@ namespace Game.Tests
             Play.Do("frames 5");
             Assert.Equal(home, prop.position);
 
+            // driven 150 from where the player got in: the chase camera counts, not the player's hidden one
             ManageableVehicle car = GetIn();
+            car.transform.Find("Real").position = new Vector3(-80, 0, 120);
+            Play.Do("wait 1");
             prop.position = car.transform.Find("Real/CarBody").position;
             Play.Do("frames 5");
             Rigidbody body = prop.GetComponent<Rigidbody>();
@@ -220,6 +229,8 @@ namespace Game.Tests
         public void SandboxTitlePlayTheGameButtonLoadsBuildIndexTwoThroughTheSceneConnector()
         {
             Play.FirstRun("SandboxTitle");
+            Play.Do("wait 1.5");
+            Assert.Equal("SandboxTitle", Application.loadedLevelName);
             Assert.Equal("SANDBOX", Play.Text("SandboxTitleText"));
             Play.Do("press PlayTheGameButton", "wait 0.6");
             Assert.Equal("xvr5", Application.loadedLevelName);

@@ -94,6 +94,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FireSpinsTheMachineGunsBarrels()
+        {
+            Start();
+            Select(3);
+            Transform barrels = Weapon(3).transform.Find("Model");
+            Quaternion still = barrels.localRotation;
+            Play.Do("frames 5");
+            Assert.Equal(still, barrels.localRotation);
+            Play.Do("hold Action", "frames 5", "release Action");
+            Assert.NotEqual(still, barrels.localRotation);
+        }
+
+        [Fact]
         public void FireOnAnEmptyMagazineShowsNoAmmoAndShootsNothing()
         {
             Start();
@@ -264,6 +277,21 @@ namespace Game.Tests
             Play.Do("key C", "frames 2");
             Assert.Same(first, Player);
             Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void SwitchPlayableCharacterFiresAndBlursThroughTheCameraItSwitchesTo()
+        {
+            Start();
+            Play.Do("key C", "frames 2");
+            Player.transform.rotation = Quaternion.Euler(0, 90, 0);
+            Soldier.transform.position = Player.transform.position + new Vector3(15, 0, 0);
+            Play.Do("hold Action", "wait 1", "release Action");
+            Assert.True(Soldier.GetLife() < 100);
+            Play.Do("key Escape", "frames 2");
+            Assert.True(((MonoBehaviour)Player.GetComponentInChildren<Camera>().GetComponent("Blur")).enabled);
+            Play.Do("key Return", "frames 2", "key C", "frames 2");
+            Assert.Same(Player.GetComponentInChildren<Camera>(), RALNEVAN.Basics.WeAreTheMainCamera.RealCamera);
         }
 
         [Fact]

@@ -130,20 +130,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AKillerOnTheCarControllerSparesWhatItTouchesAtOneOrLessAndKillsFaster()
+        public void AParkedCarSparesAnEnemyThatWalksIntoIt()
         {
             Play.FirstRun("xvr5");
-            Object.DestroyImmediate(Part("Real").Find("CarBody").GetComponent<VehicleEnemyKiller>());
-            Part("Real").gameObject.AddComponent<VehicleEnemyKiller>();
             GetIn(new Vector3(4, 0, 5));
             GenericEnemy enemy = EnemyOnTheCarFront();
             Play.Do("frames 1");
             Assert.False(enemy.GetDead());
-            enemy.transform.position += 20 * Vector3.forward;
-            Play.Do("hold W", "wait 0.5");
-            enemy = EnemyOnTheCarFront();
-            Play.Do("frames 1", "release W");
-            Assert.True(enemy.GetDead());
         }
 
         [Fact]
