@@ -113,15 +113,15 @@ namespace RALNEVAN.OneClickWeaponCreator
 		}
 		
 		/// <summary>
-		/// Returns Application.persistentDataPath with the file name appended directly, with no
-		/// separator added, after making sure that file exists.
+		/// Returns the path of the file inside Application.persistentDataPath, after making sure that
+		/// file exists.
 		/// </summary>
 		string GetConfigFilePath ()
 		{
 		    string configFileName = "OneClickWeaponCreator_Config_0009.txt";
 		    string executePath = Application.dataPath+"/RALNEVAN/[SYSTEMS] OneClickWeaponCreator/Config/";
 		    string configFilePath = executePath+configFileName;
-			configFilePath = Application.persistentDataPath+configFileName;
+			configFilePath = Application.persistentDataPath+"/"+configFileName;
 		    
 		    CreateFileIfNotExists(configFilePath);
 		    

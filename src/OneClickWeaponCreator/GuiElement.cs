@@ -82,8 +82,8 @@ namespace RALNEVAN.OneClickWeaponCreator
 		void Update ()
 		{
 			Rect pixInset = GetComponent<GUITexture>().pixelInset;
-			pixInset.width = 1/Screen.width*GetComponent<GUITexture>().texture.width;
-			pixInset.height = 1/Screen.height*GetComponent<GUITexture>().texture.height;
+			pixInset.width = 1.0f/Screen.width*GetComponent<GUITexture>().texture.width;
+			pixInset.height = 1.0f/Screen.height*GetComponent<GUITexture>().texture.height;
 			GetComponent<GUITexture>().pixelInset = pixInset;
 			
 		    Color c = GetComponent<GUITexture>().color;

@@ -288,8 +288,8 @@ namespace RALNEVAN.OneClickWeaponCreator
        
 
 
-                ConfigSaver.Singleton.parameters.actualXSensitibity = XSensitibitySlider.value;
-                ConfigSaver.Singleton.parameters.actualYSensitibity = YSensitibitySlider.value;
+                if (XSensitibitySlider) ConfigSaver.Singleton.parameters.actualXSensitibity = XSensitibitySlider.value;
+                if (YSensitibitySlider) ConfigSaver.Singleton.parameters.actualYSensitibity = YSensitibitySlider.value;
 
                 if(RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.XSENSITIBITY!= ConfigSaver.Singleton.parameters.actualXSensitibity|| RALNEVAN.Characters.FirstPerson.RALNEVANFirstPersonController.YSENSITIBITY!= ConfigSaver.Singleton.parameters.actualYSensitibity){
 

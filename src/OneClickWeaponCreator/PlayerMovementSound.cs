@@ -14,6 +14,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 		void Start ()
 		{
 			previousPosition = transform.position;
+			previousPosition.y = 0.0f;
 		}
 		
 		void Update ()

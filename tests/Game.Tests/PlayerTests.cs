@@ -305,6 +305,9 @@ namespace Game.Tests
             Assert.False(((MonoBehaviour)eye.GetComponent("Blur")).enabled);
             Assert.Equal("100", Play.Text("LifeText"));
             Assert.Equal("12/12", Play.Text("BulletText"));
+            MainHUD.Singleton.XSensitibitySlider = MainHUD.Singleton.YSensitibitySlider = null;   // a HUD without the sliders
+            Play.Do("press Action", "frames 5");
+            Assert.Equal("11/12", Play.Text("BulletText"));
             RALNEVAN.Basics.BasicFunctions.ShowBasicMessage("HELLO", 2);
             Assert.True(Until(() => Play.Text("BasicMessage") == "HELLO", 0.5f));
 

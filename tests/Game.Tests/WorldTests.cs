@@ -92,6 +92,7 @@ namespace Game.Tests
             Play.Do("frames 1");
             Assert.Equal(home, compass.transform.position);
             Assert.Equal(0.3f, compass.GetComponent<GUITexture>().color.a, 3);
+            Assert.Equal(64f / Screen.width, compass.GetComponent<GUITexture>().pixelInset.width, 5);
             compass.SetFadingAndHide(1, false);
             Assert.Equal(0f, compass.Fading);
             Assert.True(compass.transform.position.x > 99999);
