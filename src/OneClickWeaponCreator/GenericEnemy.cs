@@ -141,7 +141,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 
                 if (dist <= meshAgent.stoppingDistance)                              
                 {
-                    if (MainCharacter.Singleton.GetDeadState())                 // if character is dead..
+                    if (!MainCharacter.Singleton || MainCharacter.Singleton.GetDeadState()) // if character is dead or gone..
                         characterState = CharacterState.stopped;                    // ... stopped state
                     else                                                            // ...otherwise...
                         characterState = CharacterState.attack_1;                   // ... attack_1 state
@@ -304,8 +304,10 @@ namespace RALNEVAN.OneClickWeaponCreator
         {
             if (actualLegacyAnimation)
                 return actualLegacyAnimation.IsPlaying(GetActualSelectedAnimationName());
-            else if (actualMecanimAnimator)
-                return actualMecanimAnimator.IsInTransition(0);                                
+            else if (actualMecanimAnimator)                                     // in a transition, or in the selected state until it ends
+                return actualMecanimAnimator.IsInTransition(0) ||
+                       (actualMecanimAnimator.GetCurrentAnimatorStateInfo(0).IsName(GetActualSelectedAnimationName()) &&
+                        actualMecanimAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1);
 
             return false;
         }        
@@ -365,7 +367,7 @@ namespace RALNEVAN.OneClickWeaponCreator
             if (timerBeforeTakePlayerAsTarget <= 0)
                 timerBeforeTakePlayerAsTarget = 0;
 
-            if (MainCharacter.Singleton.GetDeadState())
+            if (!MainCharacter.Singleton || MainCharacter.Singleton.GetDeadState())
             {
                 timeBetweenRandomTargets -= Time.deltaTime;
                 if (timeBetweenRandomTargets <= 0)

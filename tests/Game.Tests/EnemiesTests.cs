@@ -56,11 +56,18 @@ namespace Game.Tests
 
             Assert.True(ShootAt(zombie.transform, () => Life(zombie) < 100, 1.5f));
             Assert.Equal(100 - Player.GetComponentsInChildren<GenericWeapon>(true)[0].Damage / zombie.resistance, Life(zombie), 3);
+            // the hit reaction plays out, then the walk plays on instead of starting over each frame
+            Animator animator = zombie.transform.Find("Character").GetComponent<Animator>();
+            Play.Do("frames 10");
+            Assert.Equal("Shooted_1", animator.CurrentState);
+            Play.Do("wait 1.5");
+            Assert.Equal("Walk", animator.CurrentState);
+            Assert.True(animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.1f);
             Assert.True(ShootAt(zombie.transform, zombie.GetDead, 1.5f));
             Assert.Equal(before.Select(n => n + 1), Kills);
             Assert.Equal("YOU HAVE KILLED A ZOMBIE!", Message);
             Play.Do("frames 1");
-            Assert.False(zombie.transform.Find("Character").GetComponent<Animator>().enabled);
+            Assert.False(animator.enabled);
             Assert.False(zombie.GetComponent<NavMeshAgent>().enabled);
             Assert.Null(Play.Find("EnemyKillerElement"));
 
