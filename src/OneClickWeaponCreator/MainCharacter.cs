@@ -1196,6 +1196,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 				{
 					if( GetFalling() )
 					{
+						timerBetweenReceivedAttacks = 0; //a lethal fall is not skipped by a hit just taken
 						ReceiveAttack( 100000, "UpdateProtections" );
 					}
 
@@ -2217,7 +2218,7 @@ namespace RALNEVAN.OneClickWeaponCreator
                 {
                     selectedWeapon = 0;
                 }
-
+                break;
             }
             haveToGoToGuardState = true;
 
@@ -2390,8 +2391,11 @@ namespace RALNEVAN.OneClickWeaponCreator
         }
         private void OnDestroy()
         {
-            Singleton = null;
-            MainCharacterList.Clear();
+            if( Singleton == this )
+            {
+                Singleton = null;
+            }
+            MainCharacterList.Remove( this );
         }
 
 
