@@ -65,6 +65,8 @@ namespace RALNEVAN.OneClickWeaponCreator
             actualRigidBody = GetComponent<Rigidbody>();
 
             CheckBasicObjects();                                                 // check basic objects to avoid crashes
+            if (!gameObject.activeSelf)                                          // an enemy without them is switched off..
+                return;                                                          // ... and goes no further
             
             currentHealth = startingHealth;                                      // current health is the enemy start health
 

@@ -69,7 +69,8 @@ namespace RALNEVAN.OneClickWeaponCreator
                 {
                     counterBetweenWalkingSounds = Random.Range(13, 30);
                     int soundIndex = Random.Range(0, this.walkingSoundList.Count);
-                    BasicFunctions.PlaySound(GetComponent<AudioSource>(), this.walkingSoundList[soundIndex], 0.02f);
+                    if (this.walkingSoundList.Count > 0)
+                        BasicFunctions.PlaySound(GetComponent<AudioSource>(), this.walkingSoundList[soundIndex], 0.02f);
                 }
                 counterBetweenWalkingSounds -= Time.deltaTime;
             }
@@ -88,7 +89,8 @@ namespace RALNEVAN.OneClickWeaponCreator
 
             BasicFunctions.StopSound(GetComponent<AudioSource>());
             int soundIndex = Random.Range(0, this.deadSoundList.Count);
-            BasicFunctions.PlaySound(GetComponent<AudioSource>(), this.deadSoundList[soundIndex],0.1f);
+            if (this.deadSoundList.Count > 0)
+                BasicFunctions.PlaySound(GetComponent<AudioSource>(), this.deadSoundList[soundIndex],0.1f);
 
 
 
