@@ -54,7 +54,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 						enemyList[i].detectionDistance=1;
 				}
 
-				if(enemyList[i].GetCanBeRespawned()||firstTime)
+				if((allowRespawn&&enemyList[i].GetCanBeRespawned())||firstTime)
 				{
 
 					enemyList[i].Resurrect(transform.position);

@@ -206,7 +206,9 @@ namespace Game.Tests
             Assert.Equal("WAVE 1 FINISHED!", Message);
             Play.Do("wait 3.1");
             Assert.Equal("WAVE 2!", Message);
-            Kill(3);
+            Kill(2);
+            Play.Do("wait 3.1");
+            Kill(1);
             Assert.Equal("WAVE 2 FINISHED!", Message);
             GameObject before = Play.Find("EnemyRespawner_Left");
             Play.Do("wait 2.1");
