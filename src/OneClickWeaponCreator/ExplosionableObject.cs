@@ -46,8 +46,9 @@ namespace RALNEVAN.OneClickWeaponCreator {
 			
 		}
 		
-		private void OnDestroy() {
-			explosionableObjectList.Clear();
+		protected virtual void OnDestroy() {
+			explosionableObjectList.Remove(this);
+			Destroy(audioGameObject);
 		}
 	}
 }

@@ -23,8 +23,9 @@ namespace RALNEVAN.OneClickWeaponCreator
 			return enabled && isWorking;
 		}
 		
-		private void OnDestroy() {
-			decoyList.Clear();
+		protected override void OnDestroy() {
+			decoyList.Remove(this);
+			base.OnDestroy();
 		}		
 	}
 }

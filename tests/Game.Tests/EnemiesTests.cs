@@ -215,6 +215,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGrenadeBlastSetsOffTheBarrelAfterTheMineIsDestroyed()
+        {
+            Play.FirstRun("xvr5");
+            UnityEngine.Object.Destroy(Play.Find("Mine"));
+            Player.SetSelectedWeapon(4, 6);
+            Play.Do("wait 2");
+            // the grenade lands about 30 ahead, beside the barrel
+            Vector3 barrel = Play.Find("OilBarrel").transform.position;
+            Stand(barrel + 31 * Vector3.back, barrel);
+            Play.Do("hold Action");
+            Assert.True(Until(() => Player.GetActualWeaponActualBullets() < 6, 3));
+            Play.Do("release Action");
+            Assert.True(Until(() => Burning, 2));
+        }
+
+        [Fact]
         public void BulletsPassTheInvisibleWallAndSetTheBarrelBurning()
         {
             Play.FirstRun("xvr5");
