@@ -41,6 +41,11 @@ namespace RALNEVAN.OneClickWeaponCreator
         {
             if (DecalAndParticleType.GetDecalType(hit.collider) != DecalAndParticleType.DecalType.noDecal && hit.collider && hit.collider.gameObject)
             {
+                if (!bulletDecalList[actualDecalIndex])    //it went with the last object it was put on, which was destroyed
+                {
+                    bulletDecalList[actualDecalIndex] = (GameObject)GameObject.Instantiate(bulletDecal);
+                    bulletDecalList[actualDecalIndex].name = "BulletDecall";
+                }
                 bulletDecalList[actualDecalIndex].transform.position = hit.point + 0.01f * hit.normal.normalized;
                 bulletDecalList[actualDecalIndex].transform.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
                 bulletDecalList[actualDecalIndex].transform.parent = hit.collider.transform;

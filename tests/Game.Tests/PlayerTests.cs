@@ -139,6 +139,25 @@ namespace Game.Tests
             Assert.Empty(mark.transform.Cast<Transform>());
         }
 
+        [Fact]
+        public void ImpactsLeaveDecalsWhenThePoolComesBackToADecalWhoseWallWasDestroyed()
+        {
+            Start();
+            Select(3);
+            GameObject first = Wall(12);
+            Play.Do("hold Action");
+            Assert.True(Until(() => first.transform.childCount > 0, 1));
+            Play.Do("release Action", "wait 0.5");
+            Object.Destroy(first);
+            GameObject second = Wall(12);
+            Player.SetSelectedWeapon(3, 100);
+            Play.Do("hold Action");
+            Assert.True(Until(() => Player.GetActualWeaponActualBullets() == 0, 10));
+            Play.Do("release Action", "wait 0.5");
+            // 100 hits go round the whole pool of 100, through the slots whose decals went with the first wall
+            Assert.Equal(100, second.transform.Cast<Transform>().Count(t => t));
+        }
+
         [Theory]
         [InlineData(4)]
         [InlineData(5)]
