@@ -52,9 +52,11 @@ namespace RALNEVAN.OneClickWeaponCreator {
 						Ray ray = cam.ScreenPointToRay( new Vector2(0.5f * Screen.width, 0.5f * Screen.height));
 						RaycastHit[] hits;
 						hits = Physics.RaycastAll(ray);
+						float nearest = float.MaxValue;	//RaycastAll gives its hits in no order, so we aim at the nearest one
 						foreach (RaycastHit h in hits) {
-							if (!h.collider.Equals(shooter.CharacterRigidBodyCollider)) {
+							if (!h.collider.Equals(shooter.CharacterRigidBodyCollider) && h.distance < nearest) {
 								if (Vector3.Distance (transform.position, h.point) < maxRayCastDistance) {
+									nearest = h.distance;
 									forward = (h.point + dispersion - t.transform.position).normalized;
 								}
 							}

@@ -109,12 +109,15 @@ namespace RALNEVAN.OneClickWeaponCreator{
 				
 					Ray r=c.ScreenPointToRay(new Vector2(0.5f*Screen.width,0.5f*Screen.height));
 					RaycastHit[] h=Physics.RaycastAll(r);
-					// The last hit in the array that is not the shooter's collider decides d.
+					if (shooter.AIEnabled) {
+						v*=shooter.AIDispersionHandicap;
+					}
+					// The array comes in no order: the nearest hit that is not the shooter's own
+					// collider sets the aim.
+					float nearest=float.MaxValue;
 					foreach (RaycastHit rh in h) {
-						if (!rh.collider.Equals(shooter.CharacterRigidBodyCollider)) {
-							if (shooter.AIEnabled) {
-								v*=shooter.AIDispersionHandicap;
-							}
+						if (!rh.collider.Equals(shooter.CharacterRigidBodyCollider)&&rh.distance<nearest) {
+							nearest=rh.distance;
 							d=(rh.point+v-linkedWeapon.LaunchZone.transform.position).normalized;
 						}
 					}

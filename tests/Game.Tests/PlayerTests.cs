@@ -178,6 +178,25 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        [Theory]
+        [InlineData(0, "Spark(Clone)")]
+        [InlineData(4, "Explosion(Clone)")]
+        [InlineData(5, "Explosion(Clone)")]
+        public void ThirdPersonShotsHeadForTheNearestWallOnTheCentreRay(int weapon, string impact)
+        {
+            Start();
+            Play.Do("key C", "frames 2");
+            Select(weapon);
+            Wall(12);
+            Wall(40);
+            Play.Do("hold Action");
+            Assert.True(Until(() => Player.GetActualWeaponActualBullets() < Weapon(weapon).MaxBullets, 3));
+            Play.Do("release Action", "wait 0.5");
+            // the centre ray meets the near wall 2.3 up (less the drop on the way); aimed at the far wall a shot meets it below 1.4
+            Transform hit = Assert.Single(Play.Find("_PARTICLES").transform.Cast<Transform>(), t => t.name == impact);
+            Assert.InRange(hit.position.y, 1.6f, 2.3f);
+        }
+
         [Fact]
         public void AimNarrowsTheViewAndHidesTheCrosshairAndChangeWeaponCycles()
         {
