@@ -139,6 +139,25 @@ namespace Game.Tests
             Assert.Empty(mark.transform.Cast<Transform>());
         }
 
+        [Fact]
+        public void ImpactsLeaveDecalsWhenThePoolComesBackToADecalWhoseWallWasDestroyed()
+        {
+            Start();
+            Select(3);
+            GameObject first = Wall(12);
+            Play.Do("hold Action");
+            Assert.True(Until(() => first.transform.childCount > 0, 1));
+            Play.Do("release Action", "wait 0.5");
+            Object.Destroy(first);
+            GameObject second = Wall(12);
+            Player.SetSelectedWeapon(3, 100);
+            Play.Do("hold Action");
+            Assert.True(Until(() => Player.GetActualWeaponActualBullets() == 0, 10));
+            Play.Do("release Action", "wait 0.5");
+            // 100 hits go round the whole pool of 100, through the slots whose decals went with the first wall
+            Assert.Equal(100, second.transform.Cast<Transform>().Count(t => t));
+        }
+
         [Theory]
         [InlineData(4)]
         [InlineData(5)]
@@ -157,6 +176,25 @@ namespace Game.Tests
             Assert.True(Soldier.GetLife() < 100);
             Assert.Equal(100, Player.GetLife());
             Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData(0, "Spark(Clone)")]
+        [InlineData(4, "Explosion(Clone)")]
+        [InlineData(5, "Explosion(Clone)")]
+        public void ThirdPersonShotsHeadForTheNearestWallOnTheCentreRay(int weapon, string impact)
+        {
+            Start();
+            Play.Do("key C", "frames 2");
+            Select(weapon);
+            Wall(12);
+            Wall(40);
+            Play.Do("hold Action");
+            Assert.True(Until(() => Player.GetActualWeaponActualBullets() < Weapon(weapon).MaxBullets, 3));
+            Play.Do("release Action", "wait 0.5");
+            // the centre ray meets the near wall 2.3 up (less the drop on the way); aimed at the far wall a shot meets it below 1.4
+            Transform hit = Assert.Single(Play.Find("_PARTICLES").transform.Cast<Transform>(), t => t.name == impact);
+            Assert.InRange(hit.position.y, 1.6f, 2.3f);
         }
 
         [Fact]
