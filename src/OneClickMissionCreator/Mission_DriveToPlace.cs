@@ -83,6 +83,8 @@ namespace RALNEVAN.OneClickMissionCreator
 
                         if (actiPlaceToGo)
                         {
+                            counterDriving += Time.deltaTime;
+
                             Vector3 pos = placeToGo.transform.position;
                             pos.y = 0;
 
@@ -118,8 +120,6 @@ namespace RALNEVAN.OneClickMissionCreator
                             {
                                 MainHUD.Singleton.ShowMisisionSpecificInformationText("This is not an helicopter", 1.0f);
                             }
-
-                            counterDriving += Time.deltaTime;
                         }
                     }
                     else

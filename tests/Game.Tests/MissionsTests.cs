@@ -127,17 +127,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DriveToPlaceInTheWrongVehicleSaysSoAndGettingOutAfterASecondFails()
+        public void DriveToPlaceInTheWrongVehicleSaysSoAndLeavingItDoesNotFailButLeavingTheCarAfterASecondDoes()
         {
             Run();
             Mission_DriveToPlace drive = Begin<Mission_DriveToPlace>();
             Stand(new Vector3(8, 0, 2));
             Play.Do("press EnterVehicle", "frames 1");
-            Play.Find("Real").GetComponent<GenericMainCharacter>().controllableType = GenericMainCharacter.cControllableType.air;
+            GenericMainCharacter seat = Play.Find("Real").GetComponent<GenericMainCharacter>();
+            seat.controllableType = GenericMainCharacter.cControllableType.air;
             Play.Do("frames 2");
             Assert.Equal("This is not a car", Info);
             Assert.False(drive.placeToGo.gameObject.activeSelf);
             Play.Do("wait 1.1", "press LeaveVehicle", "frames 2");
+            Assert.Equal("Take a car", Info);
+            Assert.Equal(GenericMission.cState.working, drive.state);
+
+            seat.controllableType = GenericMainCharacter.cControllableType.land;
+            Stand(new Vector3(8, 0, 2));
+            Play.Do("press EnterVehicle", "wait 1.1", "press LeaveVehicle", "frames 2");
             Assert.Equal("Mission failed", Info);
             Assert.Equal(GenericMission.cState.inactive, drive.state);
         }
