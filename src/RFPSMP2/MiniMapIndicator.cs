@@ -23,6 +23,7 @@ namespace RALNEVAN.RFPSMP2
 
 			miniMapHandler = MiniMapHandler.Singleton;
 			if (!miniMapHandler) {
+				Destroy (newIndicator);
 				Destroy (gameObject);
 				return;
 			}
@@ -57,6 +58,9 @@ namespace RALNEVAN.RFPSMP2
 
 		void OnDestroy ()
 		{
+			if (miniMapHandler) {
+				miniMapHandler.RemoveIndicator (this);
+			}
 			if (indicatorImage) {
 				Destroy (indicatorImage.gameObject);
 			}

@@ -149,6 +149,12 @@ namespace Game.Tests
             Assert.Equal(map.indicatorList.Count, icons.childCount);
             Assert.True(AssertIcons(map) > 0);
 
+            MiniMapIndicator gone = map.indicatorList.First(i => i.GetComponent<GenericEnemy>());
+            Object.Destroy(gone.gameObject);
+            Play.Do("frames 2");
+            Assert.DoesNotContain(gone, map.indicatorList);
+            Assert.Equal(map.indicatorList.Count, icons.childCount);
+
             Player.transform.rotation = Quaternion.Euler(0, 90, 0);
             Play.Do("frames 1");
             Assert.Equal(90f, Camera.main.transform.eulerAngles.y, 1);
