@@ -94,7 +94,7 @@ namespace RALNEVAN.OneClickMissionCreator
 		
 		private string GetConfigFilePath()
 		{
-		    string folderPath = Application.dataPath + "/RALNEVAN/[____SAVE]/Missions/";
+		    string folderPath = Application.persistentDataPath + "/RALNEVAN/[____SAVE]/Missions/";
 		    string configPath = folderPath + configFileName;
 			
 		    System.IO.Directory.CreateDirectory(folderPath);

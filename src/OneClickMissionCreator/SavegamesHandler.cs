@@ -101,7 +101,7 @@ namespace RALNEVAN.OneClickMissionCreator
 
 		private string GetConfigFilePath()
 		{
-			string folderPath = Application.dataPath + "/RALNEVAN/[____SAVE]/Savegames/";
+			string folderPath = Application.persistentDataPath + "/RALNEVAN/[____SAVE]/Savegames/";
 			string configPath = folderPath + configFileName;
 
 			System.IO.Directory.CreateDirectory(folderPath);

@@ -41,7 +41,7 @@ namespace Game.Tests
 
         static string Info => Play.Text("MisisionSpecificInformationText");
         static int Money => SavegamesHandler.Singleton.parameters.playerMoney;
-        static string SaveFile(string name) => File.ReadAllText(Application.dataPath + "/RALNEVAN/[____SAVE]/" + name);
+        static string SaveFile(string name) => File.ReadAllText(Application.persistentDataPath + "/RALNEVAN/[____SAVE]/" + name);
 
         [Fact]
         public void MissionMarkerShowsTheDescriptionAndTheButtonOrMStartsItWhenNoOtherRuns()
