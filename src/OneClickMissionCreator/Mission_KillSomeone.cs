@@ -64,6 +64,7 @@ namespace RALNEVAN.OneClickMissionCreator
             for (int i = 0; i < enemyList.Count; ++i)
             {
                 enemyList[i].gameObject.SetActive(false);
+                GameObject.Destroy(enemyList[i].gameObject.GetComponent<MiniMapIndicator>());
             }
 
             for (int i = 0; i < crowdList.Count; ++i)
@@ -92,6 +93,7 @@ namespace RALNEVAN.OneClickMissionCreator
                     for (int i = 0; i < crowdList.Count; ++i)
                     {
                         crowdList[i].gameObject.SetActive(true);
+                        crowdList[i].transform.position = crowdListBasePosition[i];
                         crowdList[i].Resurrect("cOwnState.putEnemies B");
                     }
 
