@@ -274,7 +274,7 @@ namespace RALNEVAN.RFPSMP2
 						}
 						
 						
-						distanceToPlayer = maximunDistanceFromPlayer;
+						distanceToPlayer = distanceFromPlayer;
 					}
 					
 					if(!actualIndicator.IsIndicatorVisible())
