@@ -250,7 +250,10 @@ namespace RALNEVAN.RFPSMP2
 			MainHUD.Singleton.WaveBG.gameObject.SetActive(true);
 			MainHUD.Singleton.WaveBG.fading = 1f;
 			
-			SceneManager.LoadScene(waveSceneList[actualSceneIndex].name);
+			if(waveSceneList.Count > 0)
+			{
+				SceneManager.LoadScene(waveSceneList[actualSceneIndex].name);
+			}
 			
 			Reset();
 		}
