@@ -33,7 +33,7 @@ namespace RALNEVAN.SMS
 
 		public void ThrowNewCatchableItemMoney(GameObject actualIndividual)
         {
-            if (Random.Range(0, 100) < probabilityToThrowSomething)
+            if (Random.Range(0, 100) < probabilityToThrowSomething && CatchableItemMoneyList.Count > 0)
             { 
 			    BasicFunctions.IgnoreCollisionsWith(actualIndividual.transform, CatchableItemMoneyList[CatchableItemMoneyIndex].GetComponent<Collider>(), false);
 			    CatchableItemMoneyList[CatchableItemMoneyIndex].transform.position = actualIndividual.transform.position + 2f * actualIndividual.transform.up + 2f * actualIndividual.transform.forward;

@@ -43,6 +43,7 @@ namespace RALNEVAN.SMS
 				{
 					toBeRestoredPhysicObjectsList[i].Restore();
 					toBeRestoredPhysicObjectsList.RemoveAt(i);
+					i--;
 				}
 			}
 		}
