@@ -200,14 +200,17 @@ namespace RALNEVAN.RFPSMP2
 				
 				
 				
-				bool previousState = VehicleCamera.gameObject.activeSelf;
-				VehicleCamera.gameObject.SetActive(insideVehicle);
-				VehicleCamera.GetComponent<GenericVehicleCamera>().vehicleController = lastVehicleNear.GetVehicleController();
-				
-				
-				if(previousState != VehicleCamera.gameObject.activeSelf)
+				if(VehicleCamera)
 				{
-					VehicleCamera.NormalUpdate(9999);
+					bool previousState = VehicleCamera.gameObject.activeSelf;
+					VehicleCamera.gameObject.SetActive(insideVehicle);
+					VehicleCamera.GetComponent<GenericVehicleCamera>().vehicleController = lastVehicleNear.GetVehicleController();
+					
+					
+					if(previousState != VehicleCamera.gameObject.activeSelf)
+					{
+						VehicleCamera.NormalUpdate(9999);
+					}
 				}
 				
 				
