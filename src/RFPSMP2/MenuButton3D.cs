@@ -49,7 +49,7 @@ namespace RALNEVAN.RFPSMP2
         protected override void DoWhenDetected()
         {
             base.DoWhenDetected();
-            if (MenuHandler.Singleton != null) MenuHandler.Singleton.HandleButton(this);
+            if (MenuHandler.Singleton != null && !MenuHandler.Singleton.HandleButton(this)) return;
             selected = true;
         }
 

@@ -159,7 +159,8 @@ namespace RALNEVAN.RFPSMP2
 		/// Handles the clicked button.
 		/// </summary>
 		/// <param name="button">Button.</param>
-		public void HandleButton(GenericButton button)
+		/// <returns>False when the click came within the quarter second after the last one and was ignored.</returns>
+		public bool HandleButton(GenericButton button)
 		{
 			if(counterBetweenSelections <= 0f)
 			{
@@ -267,7 +268,11 @@ namespace RALNEVAN.RFPSMP2
 				{
 					Debug.Log("NOTE -> Menu button undefined: "+button.name);
 				}
+				
+				return true;
 			}
+			
+			return false;
 		}
 		
 		
