@@ -1,5 +1,5 @@
 /*
- * Registers every wall in a static list on Start; destroying any one wall empties the whole list.
+ * Registers every wall in a static list on Start; a destroyed wall takes only itself off the list.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 
 		void OnDestroy ()
 		{
-			invisibleWallList.Clear();
+			invisibleWallList.Remove(this);
 		}
 	}
 }
