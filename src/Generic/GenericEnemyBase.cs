@@ -36,7 +36,7 @@ namespace RALNEVAN.Generic
 
         void OnDestroy()
         {
-            enemyList.Clear();
+            enemyList.Remove(this);
         }
 
         public void GetShooted(GenericWeaponBase actualWeapon, Vector3 o, Vector3 p, float strikeSpeed, float lifeDamage, string zone)

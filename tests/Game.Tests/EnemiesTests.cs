@@ -215,6 +215,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMineStillKillsTheEnemyLeftAfterAnotherEnemyIsDestroyed()
+        {
+            Play.FirstRun("xvr5");
+            Mine mine = Get<Mine>("Mine");
+            MecanimEnemy zombie = Zombie;
+            UnityEngine.Object.Destroy(General.gameObject);
+            Play.Do("wait 2");
+            zombie.transform.position = mine.transform.position;
+            Play.Do("frames 2");
+            Assert.False(mine.GetIsWorking());
+            Assert.True(zombie.GetDead());
+        }
+
+        [Fact]
         public void BulletsPassTheInvisibleWallAndSetTheBarrelBurning()
         {
             Play.FirstRun("xvr5");
