@@ -442,11 +442,12 @@ namespace RALNEVAN.OneClickCarCreator
         /// <summary>
         /// Uses the same offset rule as HandleObstacle but measures to the hit point, with no time
         /// lock and no doubling: a wall 1.5 units to our left gives 1.5 x 3 = +4.5 along the
-        /// target's right. It leaves AvoidOtherCarTime as it is.
+        /// target's right. It opens the same 1 second avoid window.
         /// </summary>
         void HandleWall(RaycastHit hit)
         {
             float dis = Vector3.Distance(carController.transform.position, hit.point);
+            AvoidOtherCarTime = Time.time + 1f;
             // is the other car in front?
             if (Vector3.Angle(transform.forward, hit.point - transform.position) < 90)
             {

@@ -116,9 +116,21 @@ namespace Game.Tests
             angry.closedCircuitsAI = false;
             angry.agressivityFactor = 1000;
             angry.insanityFactor = 100;
+            first.GetComponent<CarAIControl>().advancedAIEnabled = false; // the car beside keeps its line
             Put(second, first.transform.position + new Vector3(5, 0, 0), first.transform.rotation);
             Play.Do("wait 1");
             Assert.True(second.transform.position.x - first.transform.position.x < 2.5f, "steered into the car beside");
+        }
+
+        [Fact]
+        public void ClosedCircuitAISteersAwayFromACarBeside()
+        {
+            Play.FirstRun("Circuit");
+            CarController first = Car("AICar1");
+            Play.Do("wait 1");
+            Put(Car("PlayerCar"), first.transform.position + new Vector3(-5, 0, 2), first.transform.rotation);
+            Play.Do("wait 0.6");
+            Assert.True(first.transform.position.x > 101, "steered right, away from the car on its left");
         }
 
         [Fact]
