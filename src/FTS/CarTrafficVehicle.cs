@@ -245,11 +245,7 @@ namespace RALNEVAN.FTS
         {
             if (RALNEVAN.FTS.TrafficVehicleHandler.Singleton.vehiclePriorityByAngle)
             {
-                if (angle < 45)
-                {
-                    this.canotBeMovedBySplineCounter = this.timeBeforeContinueInTheSpline;
-                }
-                if (angle > -45)
+                if (angle < 45 && angle > -45)
                 {
                     this.canotBeMovedBySplineCounter = this.timeBeforeContinueInTheSpline;
                 }

@@ -116,6 +116,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CarsStopOnlyForTrafficHeadingTheirWaySoOncomingTrafficPasses()
+        {
+            Play.FirstRun("xvr5");
+            Play.Do("wait 2.5");
+            // the vans' loop moved east of the cars' loop: the van comes south along x = 185 as the cars go north
+            var corners = new[] { new Vector2(185, -10), new Vector2(205, -10), new Vector2(205, 10), new Vector2(185, 10) };
+            for (int i = 0; i < 4; i++) Point(2, i + 1).position = new Vector3(corners[i].x, 1.5f, corners[i].y);
+            CarTrafficVehicle van = Vehicles("TrafficVan")[0];
+            Play.Do("wait 1");
+            CarTrafficVehicle car = Vehicles("TrafficCar").Single(c => c.lastDetectedThing == van.transform);
+            Vector3 vanAt = van.transform.position, carAt = car.transform.position;
+            Play.Do("wait 2");
+            Assert.True(Flat(vanAt, van.transform.position) > 10 && Flat(carAt, car.transform.position) > 10, "they pass each other");
+            Assert.Empty(TrafficErrors);
+        }
+
+        [Fact]
         public void LightsCycleGreenOrangeRedOppositeEachOtherCountingDownAndCarsQueueAtRed()
         {
             Play.FirstRun("xvr5");
