@@ -62,6 +62,15 @@ namespace RALNEVAN.FTS {
 		}
 
 		/// <summary>
+		/// Unlinks the path; true when no path is linked any more.
+		/// </summary>
+		public bool RemoveLinkedTrafficVehiclePath(TrafficVehiclePath cpp)
+		{
+			linkedTrafficVehiclePath.RemoveAll(path => path == cpp);
+			return linkedTrafficVehiclePath.Count == 0;
+		}
+
+		/// <summary>
 		/// Returns the first inactive vehicle, but only for a path that was passed to
 		/// AddLinkedTrafficVehiclePath before; returns null if the path is not linked or every
 		/// vehicle is active.

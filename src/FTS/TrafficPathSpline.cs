@@ -84,7 +84,7 @@ namespace RALNEVAN.FTS
 					float actualDistance = 0;
 					if (i<trafficVehiclePathPointList.Count-1)
 					{
-						if (trafficVehiclePathPointList[i].LinkedNormalPathPointReverse && trafficVehiclePathPointList[i+1].LinkedNormalPathPointReverse)
+						if (trafficVehiclePathPointList[i].LinkedNormalPathPointReverse && trafficVehiclePathPointList[i+1] && trafficVehiclePathPointList[i+1].LinkedNormalPathPointReverse)
 						{
 							actualDistance = (trafficVehiclePathPointList[i].LinkedNormalPathPointReverse.transform.position - trafficVehiclePathPointList[i+1].LinkedNormalPathPointReverse.transform.position).magnitude;
 						}
@@ -95,7 +95,7 @@ namespace RALNEVAN.FTS
 					}
 					else
 					{
-						if (trafficVehiclePathPointList[i].LinkedNormalPathPointReverse && trafficVehiclePathPointList[0].LinkedNormalPathPointReverse)
+						if (trafficVehiclePathPointList[i].LinkedNormalPathPointReverse && trafficVehiclePathPointList[0] && trafficVehiclePathPointList[0].LinkedNormalPathPointReverse)
 						{
 							actualDistance = (trafficVehiclePathPointList[i].LinkedNormalPathPointReverse.transform.position - trafficVehiclePathPointList[0].LinkedNormalPathPointReverse.transform.position).magnitude;
 						}
@@ -627,7 +627,7 @@ namespace RALNEVAN.FTS
 								{
 									rayCastingTimerList [i] = TrafficVehicleHandler.Singleton.timeRangeBetweenRayCasting;
 
-									RaycastHit[] allRaycastHits = Physics.RaycastAll (new Ray (actualPos - (linkedGenericTrafficVehicleList [i].offsetToFaceNormals * transform.forward), Vector3.down));
+									RaycastHit[] allRaycastHits = Physics.RaycastAll (new Ray (actualPos - (linkedGenericTrafficVehicleList [i].offsetToFaceNormals * linkedGenericTrafficVehicleList [i].transform.forward), Vector3.down));
 
 									//Get which terrain is the closest one to the object
 									float closestTerrainDistance = -BasicDefines.TOO_FAR_POSITION.y;
@@ -708,7 +708,7 @@ namespace RALNEVAN.FTS
 
 								if (cross!=Vector3.zero)
 								{
-									lastcalcualteRot = Quaternion.Lerp(base.transform.rotation, Quaternion.LookRotation(cross, positionListLastTerrainNormal[i]), Time.time);
+									lastcalcualteRot = Quaternion.LookRotation(cross, positionListLastTerrainNormal[i]);
 								}
 
 								lastcalcualteRot *= Quaternion.AngleAxis(positionListTransform[i].transform.rotation.eulerAngles.y, Vector3.up);

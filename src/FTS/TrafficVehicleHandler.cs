@@ -102,8 +102,10 @@ namespace RALNEVAN.FTS {
 				}
 				else
 				{
-					// Entries whose object was destroyed are dropped from the list here.
+					// Entries whose object was destroyed are dropped from the list here; the next
+					// object moves into this slot, so the same index is handled again.
 					genericObjectList.RemoveAt(i);
+					i--;
 				}
 			}
 			

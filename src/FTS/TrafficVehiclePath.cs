@@ -28,7 +28,7 @@ namespace RALNEVAN.FTS
         public List<GenericTrafficVehicle> TrafficVehiclePrefabList = new List<GenericTrafficVehicle>();
         /// <summary>
         /// Static, so one list serves every path in the scene; Start appends to it and OnDestroy
-        /// empties it.
+        /// drops the pools that no other path is linked to.
         /// </summary>
         static List<GenericTrafficVehiclePool> GenericTrafficVehiclePoolList = new List<GenericTrafficVehiclePool>();
         public int pathVehicledensity = 4;
@@ -186,9 +186,10 @@ namespace RALNEVAN.FTS
 
         void OnDestroy()
         {
-            // Both fields are static, so destroying any one path resets them for all paths.
+            // Both fields are static: destroying any one path resets the index for all paths,
+            // while the pools stay for the paths still linked to them.
             PATH_INDEX = 0;
-            GenericTrafficVehiclePoolList.Clear();
+            GenericTrafficVehiclePoolList.RemoveAll(pool => pool.RemoveLinkedTrafficVehiclePath(this));
         }
 
         /// <summary>
