@@ -21,6 +21,6 @@ public class XRotator : MonoBehaviour {
 
 
 		//Object and Player Y axis is linked
-		target.transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, head.transform.localEulerAngles.y, transform.rotation.z);
+		target.transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, head.transform.localEulerAngles.y, transform.localEulerAngles.z);
 	}
 }

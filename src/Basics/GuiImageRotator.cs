@@ -1,5 +1,5 @@
 /*
- * Rotates the RectTransform each Update by rotationVector times Time.fixedDeltaTime, looking the
+ * Rotates the RectTransform each Update by rotationVector times Time.deltaTime, looking the
  * component up every frame.
  */
 using UnityEngine;
@@ -14,7 +14,7 @@ namespace RALNEVAN.Basics
 		
 		void Update () 
 		{
-			gameObject.GetComponent<RectTransform>().Rotate(rotationVector*Time.fixedDeltaTime);
+			gameObject.GetComponent<RectTransform>().Rotate(rotationVector*Time.deltaTime);
 		}
 	}
 }

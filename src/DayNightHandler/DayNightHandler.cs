@@ -89,7 +89,7 @@ namespace RALNEVAN.DayNightHandler
             //La rotacion no puede acabar en 360
             if (dayNightRotation >= 360.0f)
             {
-                dayNightRotation = 360.0f - dayNightRotation;
+                dayNightRotation = dayNightRotation - 360.0f;
             }
 
             //El cambio de color

@@ -1,5 +1,5 @@
 /*
- * In Awake, keeps each direct child active only when an integer roll from 0 to 99 is at most
+ * In Awake, keeps each direct child active only when an integer roll from 0 to 99 is below
  * activationProbability.
  */
 using UnityEngine;
@@ -11,7 +11,7 @@ namespace RALNEVAN.Generic
         public float activationProbability = 50;
         void Awake()
         {
-            foreach (Transform child in transform) child.gameObject.SetActive(Random.Range(0, 100) <= activationProbability);
+            foreach (Transform child in transform) child.gameObject.SetActive(Random.Range(0, 100) < activationProbability);
         }
     }
 }
