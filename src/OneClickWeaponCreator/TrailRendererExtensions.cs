@@ -12,10 +12,10 @@ namespace RALNEVAN.OneClickWeaponCreator
 	{
 	    public static void ResetMissingScriptsFinderVariables (this  TrailRenderer trail, MonoBehaviour instance) 
 		{
-			instance.StartCoroutine( ResetMissingScriptsFinderVariablesTrail(trail));
+			instance.StartCoroutine( ResetTrail(trail));
 		}
 		
-		private static IEnumerator ResetMissingScriptsFinderVariablesTrail (TrailRenderer trail)
+		private static IEnumerator ResetTrail (TrailRenderer trail)
 		{
 		    float trailTime = trail.time;
             trail.time = 0.0f;
