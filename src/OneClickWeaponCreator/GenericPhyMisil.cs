@@ -207,8 +207,8 @@ namespace RALNEVAN.OneClickWeaponCreator{
 							// distance of 0 uses 100.
 							float realDamage=100;
 							if (distance>0) {
-								float aux = 6f/distance;
-								realDamage=5f*Mathf.Pow(aux,3);
+								float radiusOverDistance = 6f/distance;
+								realDamage=5f*Mathf.Pow(radiusOverDistance,3);
 							}							
 							
 							MainCharacter.MainCharacterList[i].ReceiveAttack(realDamage,"GenericPhyMisil -> OnCollisionEnter");

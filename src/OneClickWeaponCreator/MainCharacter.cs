@@ -1617,9 +1617,9 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			if( AIEnabled )
 			{
-				Vector3 aux = AIAgent.velocity;
-				aux.y = 0;
-				if( aux.magnitude >= AIWalkingSpeed - 0.5f )
+				Vector3 horizontalVelocity = AIAgent.velocity;
+				horizontalVelocity.y = 0;
+				if( horizontalVelocity.magnitude >= AIWalkingSpeed - 0.5f )
 				{
 					return true;
 				}
@@ -1634,9 +1634,9 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			if( AIEnabled )
 			{
-				Vector3 aux = AIAgent.velocity;
-				aux.y = 0;
-				if( aux.magnitude >= AIRunningSpeed - 0.5f )
+				Vector3 horizontalVelocity = AIAgent.velocity;
+				horizontalVelocity.y = 0;
+				if( horizontalVelocity.magnitude >= AIRunningSpeed - 0.5f )
 				{
 					return true;
 				}
