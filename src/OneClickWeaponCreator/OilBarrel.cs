@@ -60,8 +60,8 @@ namespace RALNEVAN.OneClickWeaponCreator {
 					if (d < 6f) {
 						float receivedDamage = 100f;
 						if (d > 0f) {
-							float q = 6f / d;
-							receivedDamage = 5f * Mathf.Pow(q, 3);
+							float radiusOverDistance = 6f / d;
+							receivedDamage = 5f * Mathf.Pow(radiusOverDistance, 3);
 						}
 						MainCharacter.MainCharacterList [i].ReceiveAttack (receivedDamage, "OilBarrel -> Explode");
 					}	
