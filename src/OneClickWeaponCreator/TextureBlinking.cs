@@ -19,14 +19,14 @@ namespace RALNEVAN.OneClickWeaponCreator
 		    if(blinkCounter >= 1.0f)
 				blinkCounter = 0;
 		    
-		    bool l;
+		    bool showBaseTexture;
 		    
 		    if(inverse)
-		        l = blinkCounter > 0.5f;
+		        showBaseTexture = blinkCounter > 0.5f;
 		    else
-		        l = blinkCounter <= 0.5f;
+		        showBaseTexture = blinkCounter <= 0.5f;
 			
-		    if(l)
+		    if(showBaseTexture)
 		        GetComponent<Renderer>().material.mainTexture = baseTexture;
 		    else
 		        GetComponent<Renderer>().material.mainTexture = blinkTexture;
