@@ -1558,14 +1558,14 @@ namespace RALNEVAN.OneClickWeaponCreator
 
             string name = MAIN_CHARACTER_WEAPONS_ANIMATION_PREFIX + actualAnimationName + actionSufix;
 
-			bool cond1 = WeaponPosition.y < weaponBasePositionY - 1;
-			bool cond2 = !GetCameraInZeroPosition();
-			bool cond3 = name == "Weapon_BazookaShoot" && !( GetActualWeapon().weaponType == GenericWeapon.WeaponType.bazooka );
+			bool weaponLowered = WeaponPosition.y < weaponBasePositionY - 1;
+			bool cameraOutOfZeroPosition = !GetCameraInZeroPosition();
+			bool bazookaShootWithoutBazooka = name == "Weapon_BazookaShoot" && !( GetActualWeapon().weaponType == GenericWeapon.WeaponType.bazooka );
 			if( force )
 			{
 				EnableOrDisableRenderers();
 			}
-			else if( cond1 || cond2 || cond3 || justEnabled )
+			else if( weaponLowered || cameraOutOfZeroPosition || bazookaShootWithoutBazooka || justEnabled )
 			{
                 justEnabled = false;
 
@@ -1912,8 +1912,8 @@ namespace RALNEVAN.OneClickWeaponCreator
 
 
 
-            bool padc = true;
-			if( padc || alwaysPlayAnimations || doingAnAttack || receivingShoot )
+            bool alwaysPlayUpPart = true;
+			if( alwaysPlayUpPart || alwaysPlayAnimations || doingAnAttack || receivingShoot )
 			{
 				if( upLayerInfo.normalizedTime > 0.99f )
 				{
