@@ -24,7 +24,7 @@ namespace RALNEVAN.OneClickWeaponCreator
             {
                 for (int i = 0; i < maxDecals; i++)
                 {
-                    GameObject thisBulletDecal = (GameObject)GameObject.Instantiate(bulletDecal);
+                    GameObject thisBulletDecal = GameObject.Instantiate(bulletDecal);
                     thisBulletDecal.transform.position = BasicDefines.TOO_FAR_POSITION;
                     thisBulletDecal.transform.parent = transform;
                     thisBulletDecal.name = "BulletDecall";
@@ -43,7 +43,7 @@ namespace RALNEVAN.OneClickWeaponCreator
             {
                 if (!bulletDecalList[actualDecalIndex])    //it went with the last object it was put on, which was destroyed
                 {
-                    bulletDecalList[actualDecalIndex] = (GameObject)GameObject.Instantiate(bulletDecal);
+                    bulletDecalList[actualDecalIndex] = GameObject.Instantiate(bulletDecal);
                     bulletDecalList[actualDecalIndex].name = "BulletDecall";
                 }
                 bulletDecalList[actualDecalIndex].transform.position = hit.point + 0.01f * hit.normal.normalized;

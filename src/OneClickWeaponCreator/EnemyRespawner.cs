@@ -31,7 +31,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 			enemyContainer = RALNEVAN.Basics.BasicFunctions.CreateContainerIfNotExists("_ENEMIES");
 			GetComponent<Renderer>().enabled=false;
 			for(int i=0;i<this.maxEnemies;i++){
-				RALNEVAN.Generic.GenericEnemyBase thisEnemy= (RALNEVAN.Generic.GenericEnemyBase)GameObject.Instantiate(enemyPrefab, transform.position, Quaternion.identity);
+				RALNEVAN.Generic.GenericEnemyBase thisEnemy= GameObject.Instantiate(enemyPrefab, transform.position, Quaternion.identity);
 				thisEnemy.name= enemyPrefab.name;
 				thisEnemy.detectionDistance=5000;
 				thisEnemy.transform.parent= enemyContainer.transform;

@@ -197,7 +197,7 @@ namespace RALNEVAN.OneClickWeaponCreator
             {
                 GameObject exp;            
                 
-                exp = (GameObject)Instantiate(deadExplosionParticle,transform.position,Quaternion.identity);
+                exp = Instantiate(deadExplosionParticle,transform.position,Quaternion.identity);
                 
                 Destroy(exp,4.0f);
             }

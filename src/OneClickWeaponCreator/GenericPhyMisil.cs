@@ -183,7 +183,7 @@ namespace RALNEVAN.OneClickWeaponCreator{
 					counterBetweenExplosions=2f;
 					
 					if (explosionParticle) {
-						GameObject go=(GameObject)Instantiate(explosionParticle,transform.position,Quaternion.identity);
+						GameObject go=Instantiate(explosionParticle,transform.position,Quaternion.identity);
 						go.transform.parent=particleContainer.transform;
 					}
 					else {

@@ -2241,7 +2241,7 @@ namespace RALNEVAN.OneClickWeaponCreator
         {
             for( int i = 0; i < GenericPhyMisil.MAX_MISIL_NUMBER; i++ )
             {
-                GameObject misil = (GameObject)Instantiate( genericMisil );
+                GameObject misil = Instantiate( genericMisil );
                 misil.transform.parent = misilsContainer.transform;
                 misil.SetActive( true );
                 misilList.Add( misil );
@@ -2281,7 +2281,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			for( int i = 0; i < GenericPhyGrenade.MAX_MISIL_NUMBER; i++ )
 			{
-				GameObject grenade = (GameObject)Instantiate( genericGrenade );
+				GameObject grenade = Instantiate( genericGrenade );
 				grenade.transform.parent = misilsContainer.transform;
 				grenade.SetActive( true );
 				phyGrenadeList.Add( grenade.GetComponent<GenericPhyGrenade>() );
@@ -2321,7 +2321,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			for( int i = 0; i < 50; i++ )
 			{
-				GameObject bullet = (GameObject)Instantiate( genericBullet );
+				GameObject bullet = Instantiate( genericBullet );
 				bullet.transform.parent = misilsContainer.transform;
 				bullet.SetActive( false );
 				phyBulletList.Add( bullet.GetComponent<GenericPhyBullet>() );

@@ -119,7 +119,7 @@ namespace RALNEVAN.OneClickWeaponCreator
                 if (meatBloodExplosionParticle)
                 {
                     GameObject container = BasicFunctions.CreateContainerIfNotExists("_PARTICLES");
-                    GameObject thisParticle = (GameObject)Object.Instantiate(meatBloodExplosionParticle, transform.position, Quaternion.identity);
+                    GameObject thisParticle = Object.Instantiate(meatBloodExplosionParticle, transform.position, Quaternion.identity);
                     thisParticle.transform.parent = container.transform;
                     GameObject.Destroy(thisParticle, 0.5f);
                 }

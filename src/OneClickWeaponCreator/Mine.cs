@@ -34,7 +34,7 @@ namespace RALNEVAN.OneClickWeaponCreator {
 			if (isWorking && counterBetweenExplosions <= 0f) {
 				counterBetweenExplosions = 2f;
 				if (explosionParticle) {
-					GameObject p = (GameObject)Instantiate (explosionParticle, this.transform.position, Quaternion.identity);
+					GameObject p = Instantiate (explosionParticle, this.transform.position, Quaternion.identity);
 					p.transform.parent = particleContainer.transform;
 				}
 				else {

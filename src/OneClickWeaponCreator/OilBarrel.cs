@@ -20,7 +20,7 @@ namespace RALNEVAN.OneClickWeaponCreator {
 		// Use this for initialization
 		protected override void StartExtended () {	
 			lifeVariationSpeed = Random.Range (5, 15);
-			fireParticleInstanciated = (GameObject)Instantiate (fireParticle, this.transform.position, Quaternion.identity);
+			fireParticleInstanciated = Instantiate (fireParticle, this.transform.position, Quaternion.identity);
 			fireParticleInstanciated.name = fireParticle.name;
 			fireParticleInstanciated.transform.parent = particleContainer.transform;
 			fireParticleInstanciated.gameObject.SetActive (false);
@@ -44,7 +44,7 @@ namespace RALNEVAN.OneClickWeaponCreator {
 			if (isWorking && counterBetweenExplosions <= 0f) {
 				counterBetweenExplosions = 2f;
 				if (explosionParticle) {
-					GameObject p = (GameObject)Instantiate (explosionParticle, this.transform.position, Quaternion.identity);
+					GameObject p = Instantiate (explosionParticle, this.transform.position, Quaternion.identity);
 					p.transform.parent = particleContainer.transform;
 				}
 				else {

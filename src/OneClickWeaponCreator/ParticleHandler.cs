@@ -55,7 +55,7 @@ namespace RALNEVAN.OneClickWeaponCreator
             if (sparkParticle)
             {
                 Vector3 displacement = new Vector3(0.15f * Random.Range(-1.0f, 1.0f), 0.15f * Random.Range(-1.0f, 1.0f), 0.15f * Random.Range(-1.0f, 1.0f));
-                GameObject thisParticle = (GameObject)Object.Instantiate(sparkParticle, hitPoint + displacement, Quaternion.FromToRotation(Vector3.up, hitNormal));
+                GameObject thisParticle = Object.Instantiate(sparkParticle, hitPoint + displacement, Quaternion.FromToRotation(Vector3.up, hitNormal));
                 thisParticle.transform.parent = particleContainer.transform;
                 Destroy(thisParticle, 0.5f);
             }
@@ -64,7 +64,7 @@ namespace RALNEVAN.OneClickWeaponCreator
         {
             if (bloodParticle)
             {
-                GameObject thisParticle = (GameObject)Object.Instantiate(bloodParticle, hitPoint, Quaternion.FromToRotation(Vector3.up, hitNormal));
+                GameObject thisParticle = Object.Instantiate(bloodParticle, hitPoint, Quaternion.FromToRotation(Vector3.up, hitNormal));
                 thisParticle.transform.parent = particleContainer.transform;
                 Destroy(thisParticle, 0.5f);
             }
