@@ -515,8 +515,7 @@ namespace RALNEVAN.OneClickWeaponCreator
                 meshAgent.updateRotation = updateRotation;
                 if (meshAgent.velocity == Vector3.zero)
                 {
-                    Vector3 t = actualTarget;
-                    meshAgent.transform.LookAt(t);
+                    meshAgent.transform.LookAt(actualTarget);
                 }
 
                 // updateTarget es booleano para que ir a una posición, no a un personaje
