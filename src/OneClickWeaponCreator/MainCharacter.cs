@@ -1527,8 +1527,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 
                 string cName = MAIN_CHARACTER_WEAPONS_ANIMATION_PREFIX + actualAnimationName + actionSufix;
 
-                bool anim = GetMeshAnimationPlaying(cName) && counterShootingBazooka <= 0.8f;
-				if( anim )
+				if( GetMeshAnimationPlaying(cName) && counterShootingBazooka <= 0.8f )
                 {
                     //phase to shoot misil
                     if( counterBeforeShotingMisil > 0.35f )
