@@ -185,7 +185,7 @@ namespace RALNEVAN.OneClickWeaponCreator{
 					counterBetweenExplosions=2f;
 					
 					if (explosionParticle) {
-						GameObject go=(GameObject)Instantiate(explosionParticle,transform.position,Quaternion.identity);
+						GameObject go=Instantiate(explosionParticle,transform.position,Quaternion.identity);
 						go.transform.parent=particleContainer.transform;
 					}
 					else {
@@ -211,8 +211,8 @@ namespace RALNEVAN.OneClickWeaponCreator{
 							// 0 uses a flat 100.
 							float realDamage=100;
 							if (distance>0) {
-								float aux = 6f/distance;
-								realDamage=5f*Mathf.Pow(aux,3);
+								float radiusOverDistance = 6f/distance;
+								realDamage=5f*Mathf.Pow(radiusOverDistance,3);
 							}							
 							
 							MainCharacter.MainCharacterList[i].ReceiveAttack(realDamage,"GenericPhyGrenade -> OnCollisionEnter");

@@ -1527,8 +1527,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 
                 string cName = MAIN_CHARACTER_WEAPONS_ANIMATION_PREFIX + actualAnimationName + actionSufix;
 
-                bool anim = GetMeshAnimationPlaying(cName) && counterShootingBazooka <= 0.8f;
-				if( anim )
+				if( GetMeshAnimationPlaying(cName) && counterShootingBazooka <= 0.8f )
                 {
                     //phase to shoot misil
                     if( counterBeforeShotingMisil > 0.35f )
@@ -1558,14 +1557,14 @@ namespace RALNEVAN.OneClickWeaponCreator
 
             string name = MAIN_CHARACTER_WEAPONS_ANIMATION_PREFIX + actualAnimationName + actionSufix;
 
-			bool cond1 = WeaponPosition.y < weaponBasePositionY - 1;
-			bool cond2 = !GetCameraInZeroPosition();
-			bool cond3 = name == "Weapon_BazookaShoot" && !( GetActualWeapon().weaponType == GenericWeapon.WeaponType.bazooka );
+			bool weaponLowered = WeaponPosition.y < weaponBasePositionY - 1;
+			bool cameraOutOfZeroPosition = !GetCameraInZeroPosition();
+			bool bazookaShootWithoutBazooka = name == "Weapon_BazookaShoot" && !( GetActualWeapon().weaponType == GenericWeapon.WeaponType.bazooka );
 			if( force )
 			{
 				EnableOrDisableRenderers();
 			}
-			else if( cond1 || cond2 || cond3 || justEnabled )
+			else if( weaponLowered || cameraOutOfZeroPosition || bazookaShootWithoutBazooka || justEnabled )
 			{
                 justEnabled = false;
 
@@ -1617,9 +1616,9 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			if( AIEnabled )
 			{
-				Vector3 aux = AIAgent.velocity;
-				aux.y = 0;
-				if( aux.magnitude >= AIWalkingSpeed - 0.5f )
+				Vector3 horizontalVelocity = AIAgent.velocity;
+				horizontalVelocity.y = 0;
+				if( horizontalVelocity.magnitude >= AIWalkingSpeed - 0.5f )
 				{
 					return true;
 				}
@@ -1634,9 +1633,9 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			if( AIEnabled )
 			{
-				Vector3 aux = AIAgent.velocity;
-				aux.y = 0;
-				if( aux.magnitude >= AIRunningSpeed - 0.5f )
+				Vector3 horizontalVelocity = AIAgent.velocity;
+				horizontalVelocity.y = 0;
+				if( horizontalVelocity.magnitude >= AIRunningSpeed - 0.5f )
 				{
 					return true;
 				}
@@ -1912,8 +1911,8 @@ namespace RALNEVAN.OneClickWeaponCreator
 
 
 
-            bool padc = true;
-			if( padc || alwaysPlayAnimations || doingAnAttack || receivingShoot )
+            bool alwaysPlayUpPart = true;
+			if( alwaysPlayUpPart || alwaysPlayAnimations || doingAnAttack || receivingShoot )
 			{
 				if( upLayerInfo.normalizedTime > 0.99f )
 				{
@@ -2241,7 +2240,7 @@ namespace RALNEVAN.OneClickWeaponCreator
         {
             for( int i = 0; i < GenericPhyMisil.MAX_MISIL_NUMBER; i++ )
             {
-                GameObject misil = (GameObject)Instantiate( genericMisil );
+                GameObject misil = Instantiate( genericMisil );
                 misil.transform.parent = misilsContainer.transform;
                 misil.SetActive( true );
                 misilList.Add( misil );
@@ -2281,7 +2280,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			for( int i = 0; i < GenericPhyGrenade.MAX_MISIL_NUMBER; i++ )
 			{
-				GameObject grenade = (GameObject)Instantiate( genericGrenade );
+				GameObject grenade = Instantiate( genericGrenade );
 				grenade.transform.parent = misilsContainer.transform;
 				grenade.SetActive( true );
 				phyGrenadeList.Add( grenade.GetComponent<GenericPhyGrenade>() );
@@ -2321,7 +2320,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 		{
 			for( int i = 0; i < 50; i++ )
 			{
-				GameObject bullet = (GameObject)Instantiate( genericBullet );
+				GameObject bullet = Instantiate( genericBullet );
 				bullet.transform.parent = misilsContainer.transform;
 				bullet.SetActive( false );
 				phyBulletList.Add( bullet.GetComponent<GenericPhyBullet>() );
