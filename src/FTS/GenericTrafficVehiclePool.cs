@@ -37,7 +37,7 @@ namespace RALNEVAN.FTS {
 				{
 					for (int i = 0; i < TrafficVehicleHandler.Singleton.maxPool; i++)
 					{
-						GenericTrafficVehicle gtv = GameObject.Instantiate(basePrefab) as GenericTrafficVehicle;
+						GenericTrafficVehicle gtv = GameObject.Instantiate(basePrefab);
 						gtv.gameObject.name = bp.gameObject.name + "_" + (i + 1).ToString();
 						gtv.transform.parent = containerTransformpool;
 						gtv.gameObject.SetActive(false);

@@ -64,7 +64,7 @@ namespace RALNEVAN.FTS
 				splineStepPoints = trafficVehiclePathPointList.Count;
 			}
 
-			splineStepPoints = (int)((float)splineStepPoints * linkedPath.splinePrecission);
+			splineStepPoints = (int)(splineStepPoints * linkedPath.splinePrecission);
 
 			if (movementSpline == null)
 			{
