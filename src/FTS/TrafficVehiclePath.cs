@@ -201,7 +201,7 @@ namespace RALNEVAN.FTS
         {
             System.Random _random = new System.Random();
 
-            GenericTrafficVehiclePool myGO;
+            GenericTrafficVehiclePool swappedPool;
 
             int n = aList.Count;
             for (int i = 0; i < n; i++)
@@ -209,9 +209,9 @@ namespace RALNEVAN.FTS
                 // NextDouble returns a random number between 0 and 1.
                 // ... It is equivalent to Math.random() in Java.
                 int r = i + (int)(_random.NextDouble() * (n - i));
-                myGO = aList[r];
+                swappedPool = aList[r];
                 aList[r] = aList[i];
-                aList[i] = myGO;
+                aList[i] = swappedPool;
             }
 
             return aList;

@@ -159,23 +159,23 @@ namespace RALNEVAN.FTS
                 // whose running sum exceeds it. Example: a normal link of 100 and one special of
                 // 50 give a total of 150; draws 0 to 99 pick the normal link and 100 to 149 pick
                 // the special. If no candidate is reached, index 0 is returned.
-                int total = Random.Range(0, totalProbability);
+                int randomValue = Random.Range(0, totalProbability);
 
                 int accumulatedProbability = 0;
-                int totalCount = 0;
+                int selectedIndex = 0;
 
                 for (int i = 0; i < LinkedTotalTrafficVehiclePathPointList.Count; i++)
                 {
                     accumulatedProbability += LinkedTotalTrafficVehiclePathPointList[i].probability;
 
-                    if (total < accumulatedProbability)
+                    if (randomValue < accumulatedProbability)
                     {
-                        totalCount = i;
+                        selectedIndex = i;
                         break;
                     }
                 }
 
-                return LinkedTotalTrafficVehiclePathPointList[totalCount];
+                return LinkedTotalTrafficVehiclePathPointList[selectedIndex];
             }
             else
             {
