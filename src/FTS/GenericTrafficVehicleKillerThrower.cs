@@ -34,8 +34,7 @@ namespace RALNEVAN.FTS
             {
                 return;
             }
-            bool mouse_pressed = SpecialInput.RALNEVANCrossPlatformInputManager.GetButtonUp("ShootButton");
-            if (mouse_pressed)
+            if (SpecialInput.RALNEVANCrossPlatformInputManager.GetButtonUp("ShootButton"))
             {
                 Vector3 direction = this.transform.forward;
                 RaycastHit hit_info;

@@ -446,8 +446,7 @@ namespace RALNEVAN.FTS
 				for (int j = 0; j < divisionNumber; j++)
 				{
 					actualDistanceB += distance;
-					Vector3 actualPositionB = currentPoint.transform.position + (direction * actualDistanceB);
-					temporalList.Add (actualPositionB);
+					temporalList.Add (currentPoint.transform.position + (direction * actualDistanceB));
 				}
 			}
 

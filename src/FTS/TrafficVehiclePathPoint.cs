@@ -83,8 +83,7 @@ namespace RALNEVAN.FTS
             // point.
             if (!GetComponent<Rigidbody>())
             {
-                Rigidbody myRb = gameObject.AddComponent<Rigidbody>();
-                myRb.isKinematic = true;
+                gameObject.AddComponent<Rigidbody>().isKinematic = true;
             }
         }
         #endregion
