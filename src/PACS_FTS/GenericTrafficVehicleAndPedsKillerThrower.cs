@@ -24,10 +24,8 @@ namespace RALNEVAN.PACS_FTS{
 				GameObject g = GameObject.CreatePrimitive(PrimitiveType.Cube);
 				g.AddComponent<Rigidbody>();
 				g.GetComponent<Rigidbody>().mass=100f;
-				GenericTrafficVehicleKiller kft =g.AddComponent<GenericTrafficVehicleKiller>();
-				kft.damage=25f;
-				GenericIndividualKiller kfi =g.AddComponent<GenericIndividualKiller>();
-				kfi.damage=25f;
+				g.AddComponent<GenericTrafficVehicleKiller>().damage=25f;
+				g.AddComponent<GenericIndividualKiller>().damage=25f;
 				g.SetActive(false);
 				objetctsToThrowList.Add(g);
 			}
