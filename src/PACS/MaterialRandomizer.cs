@@ -22,9 +22,9 @@ namespace RALNEVAN.PACS{
 				// it.
 				if (Random.Range(0,100)<50) {
 					//flip x
-					Vector3 v1=transform.localScale;
-					v1.x*=-1f;
-					transform.localScale=v1;
+					Vector3 localScale=transform.localScale;
+					localScale.x*=-1f;
+					transform.localScale=localScale;
 				}
 				
 				

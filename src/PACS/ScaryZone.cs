@@ -15,11 +15,11 @@ namespace RALNEVAN.PACS
         public float workingDistance;
         protected override void AwakeExtended()
         {
-            GenericObject go1 = gameObject.AddComponent<GenericObject>();
+            GenericObject genericObject = gameObject.AddComponent<GenericObject>();
             // Negative values keep the GenericObject default, while zero is passed on.
             if (workingDistance >= 0)
             {
-                go1.manualWorkingDistance = workingDistance;
+                genericObject.manualWorkingDistance = workingDistance;
             }
             RALNEVAN.Basics.BasicFunctions.SetIgnoreRaycastLayer(gameObject);
         }
