@@ -109,7 +109,7 @@ namespace RALNEVAN.OneClickCarCreator
 
                     // Even arc-length step: a 500 unit spline with 50 copies puts one every 10
                     // units, the first at the start.
-                    float increaseNum = (float)splineFunction.TotalLength / waypointCount;
+                    float increaseNum = splineFunction.TotalLength / waypointCount;
 
                     goWaypoint.transform.localScale = scale;
                     goWaypoint.transform.position = splineFunction.GetPoint(i * increaseNum);
