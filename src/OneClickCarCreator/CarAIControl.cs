@@ -777,7 +777,7 @@ namespace RALNEVAN.OneClickCarCreator
                     }
 
                     // Local desired speed, separate from the controller's speedLimiter field.
-                    float SpeedLimiter = carController.MaxSpeed;
+                    float desiredSpeed = carController.MaxSpeed;
 
                     // work out the difference in angle to the target
                     switch (BrakeCondition)
@@ -789,7 +789,7 @@ namespace RALNEVAN.OneClickCarCreator
                             // MaxSpeed 100 and factor 0.05 the desired speed is Lerp(100, 5, 0.5)
                             // = 52.5.
                             float cautiousnessRequired = Mathf.InverseLerp(0, CautiousMaxAngle, Mathf.Max(spinningAngle, angularDifference));
-                            SpeedLimiter = Mathf.Lerp(carController.MaxSpeed, carController.MaxSpeed * CautiousSpeedFactor, cautiousnessRequired);
+                            desiredSpeed = Mathf.Lerp(carController.MaxSpeed, carController.MaxSpeed * CautiousSpeedFactor, cautiousnessRequired);
                             break;
 
 
@@ -804,7 +804,7 @@ namespace RALNEVAN.OneClickCarCreator
                             float cautiousnessRequired2 = Mathf.Max(
                                 Mathf.InverseLerp(0, CautiousMaxAngle, spinningAngle2), distanceCautiousFactor);
 
-                            SpeedLimiter = Mathf.Lerp(carController.MaxSpeed, carController.MaxSpeed * CautiousSpeedFactor, cautiousnessRequired2);
+                            desiredSpeed = Mathf.Lerp(carController.MaxSpeed, carController.MaxSpeed * CautiousSpeedFactor, cautiousnessRequired2);
 
                             break;
 
@@ -821,7 +821,7 @@ namespace RALNEVAN.OneClickCarCreator
                     // evade lateral
                     if (Time.time < AvoidOtherCarTime)
                     {
-                        SpeedLimiter *= AvoidOtherCarSlowdown;
+                        desiredSpeed *= AvoidOtherCarSlowdown;
                         targetPos += targetRight * AvoidPathOffset;
                     }
                     else
@@ -835,12 +835,12 @@ namespace RALNEVAN.OneClickCarCreator
 
 
                     // use different sensitivity depending on whether accelerating or braking:
-                    float accelBrakeSensitivity = (SpeedLimiter < carController.CurrentSpeed)
+                    float accelBrakeSensitivity = (desiredSpeed < carController.CurrentSpeed)
                         ? BrakeSensitivity
                         : AccelSensitivity;
 
                     // decide the actual amount of accel/brake input to achieve desired speed.
-                    float accel = Mathf.Clamp((SpeedLimiter - carController.CurrentSpeed) * accelBrakeSensitivity, -1, 1);
+                    float accel = Mathf.Clamp((desiredSpeed - carController.CurrentSpeed) * accelBrakeSensitivity, -1, 1);
 
                     // add acceleration 'wander', which also prevents AI from always accelerating and braking at the same speed
                     accel *= 1 - AccelWanderAmount + (Mathf.PerlinNoise(Time.time * AccelWanderSpeed, RandomPerlin) * AccelWanderAmount);
