@@ -44,8 +44,7 @@ namespace RALNEVAN.OneClickCarCreator
         private bool GetWrongWay()
         {
             // Wrong way when the car is farther from its target than it was on passing the last waypoint.
-            bool wrongWayPlayerOnFinish = (lastDistanceToTargetSaved < GetDistanceToNextTarget());
-            return wrongWayPlayerOnFinish;
+            return lastDistanceToTargetSaved < GetDistanceToNextTarget();
 
         }
 
