@@ -21,8 +21,8 @@ namespace RALNEVAN.RFPSMP2
             if (!col.collider.GetComponent<WheelCollider>())
             {
                 //is not wheel
-                CarController cc2 = RALNEVAN.OneClickCarCreator.BasicFunctions.GetParentCarController(col.collider.transform);
-                if (cc2)
+                CarController carController = RALNEVAN.OneClickCarCreator.BasicFunctions.GetParentCarController(col.collider.transform);
+                if (carController)
                 {
                     //is part of a car
                     RALNEVAN.Basics.BasicFunctions.IgnoreCollisions(col.collider, GetComponent<Collider>());

@@ -33,8 +33,8 @@ namespace RALNEVAN.RFPSMP2
             }
             else
             {
-                GenericEnemyBase gas2 = col.gameObject.GetComponent<GenericEnemyBase>();
-                if (gas2)
+                GenericEnemyBase enemy = col.gameObject.GetComponent<GenericEnemyBase>();
+                if (enemy)
                 {
                     // Speed defaults to 100 when no CarController is on this part or above it, so such
                     // parts kill on any hit. With a CarController, CurrentSpeed must exceed 1; a speed
@@ -46,7 +46,7 @@ namespace RALNEVAN.RFPSMP2
                     }
                     if (s > 1)
                     {
-                        gas2.Kill(null, transform.position, transform.position, 100, true);
+                        enemy.Kill(null, transform.position, transform.position, 100, true);
                     }
                 }
             }
