@@ -23,7 +23,7 @@ namespace RALNEVAN.SMS
 			{
 				for (int i = 0; i < 9; i++)
 				{
-					CatchableItem actualCatchableItem = (CatchableItem)Instantiate(CatchableItemMoney);
+					CatchableItem actualCatchableItem = Instantiate(CatchableItemMoney);
 					actualCatchableItem.transform.SetParent(actualContainer.transform);
 					actualCatchableItem.gameObject.SetActive(false);
 					CatchableItemMoneyList.Add(actualCatchableItem);

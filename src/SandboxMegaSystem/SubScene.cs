@@ -45,7 +45,7 @@ namespace RALNEVAN.SandboxMegaSystem
 			case LoadingState.loading: 
 				{
 					if (lastResourceRequest.isDone) {
-						lastInstacie = (GameObject)Instantiate (subScenePrefab, transform.position, transform.rotation);
+						lastInstacie = Instantiate (subScenePrefab, transform.position, transform.rotation);
 						lastInstacie.name = subScenePrefab.name;
 						lastInstacie.transform.parent = transform;
 						loadingState = LoadingState.loaded;
