@@ -190,9 +190,9 @@ namespace RALNEVAN.Basics
 		/// </summary>
 		static T GetParentComponent<T>(Transform t) where T : Component
 		{
-			for (Transform t2 = t; t2 != null; t2 = t2.parent)
+			for (Transform actualTransform = t; actualTransform != null; actualTransform = actualTransform.parent)
 			{
-				T found = t2.gameObject.GetComponent<T>();
+				T found = actualTransform.gameObject.GetComponent<T>();
 				if (found)
 				{
 					return found;
