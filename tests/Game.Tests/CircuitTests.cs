@@ -22,7 +22,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job1_WaypointCircuit_ManagerMakesTheLoopAndCarsMoveOnToTheNextTarget()
+        public void WaypointCircuitManagerMakesTheLoopAndCarsMoveOnToTheNextTarget()
         {
             Play.FirstRun("Circuit");
             var list = CarManager.Singleton.GetWayPointList();
@@ -60,7 +60,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job2_PlayerDrives_KeysAccelerateSteerBrakeReverseAndHandbrake()
+        public void PlayerDrivesKeysAccelerateSteerBrakeReverseAndHandbrake()
         {
             Play.FirstRun("Circuit");
             CarController player = Car("PlayerCar");
@@ -82,7 +82,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job3_AIDrivers_FollowTheCircuitAndSlowBehindAnotherAICar()
+        public void AIDriversFollowTheCircuitAndSlowBehindAnotherAICar()
         {
             Play.FirstRun("Circuit");
             CarController first = Car("AICar1"), second = Car("AICar2");
@@ -134,7 +134,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job3_AIDrivers_ACarStuckForTwoSecondsBacksOut()
+        public void AIDriversACarStuckForTwoSecondsBacksOut()
         {
             Play.FirstRun("Circuit");
             CarController car = Car("AICar2");
@@ -150,7 +150,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job4_Difficulty_ScalesTheAICarsTorqueAndSpeed()
+        public void DifficultyScalesTheAICarsTorqueAndSpeed()
         {
             int saved = GameConfiguration.SELECTED_DIFFICULTY_INDEX;
             try
@@ -176,7 +176,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job5_Boost_HoldingBPushesTheCarHarder()
+        public void BoostHoldingBPushesTheCarHarder()
         {
             Play.FirstRun("Circuit");
             CarController player = Car("PlayerCar");
@@ -200,7 +200,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job6_Damage_ARamDentsBothCarsAndAddsDamage()
+        public void DamageARamDentsBothCarsAndAddsDamage()
         {
             Play.FirstRun("Circuit");
             CarController ai = Car("AICar1"), player = Car("PlayerCar");
@@ -232,7 +232,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job7_WrongWay_CountsWhileTheCarGoesAwayFromItsTarget()
+        public void WrongWayCountsWhileTheCarGoesAwayFromItsTarget()
         {
             Play.FirstRun("Circuit");
             CarController player = Car("PlayerCar");
@@ -247,7 +247,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job8_BallCannon_ReleasingActionFiresABallThatKnocksARoofOff()
+        public void BallCannonReleasingActionFiresABallThatKnocksARoofOff()
         {
             Play.FirstRun("Circuit");
             CarController ai = Car("AICar2"), player = Car("PlayerCar");
@@ -269,7 +269,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job9_SceneCycling_TheConnectorStaysAndWalksBuildIndexesOneToFour()
+        public void SceneCyclingTheConnectorStaysAndWalksBuildIndexesOneToFour()
         {
             Play.FirstRun("CarConnector");
             Play.Do("frames 1");
@@ -285,7 +285,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job10_Camera_FollowsThePlayersCar()
+        public void CameraFollowsThePlayersCar()
         {
             Play.FirstRun("Circuit");
             CarController player = Car("PlayerCar");
