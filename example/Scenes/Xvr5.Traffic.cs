@@ -13,7 +13,7 @@ namespace Example
         static partial void Xvr5Traffic()
         {
             Transform traffic = Obj("Traffic").transform;
-            // issue 7 puts TrafficVehicleHandlerExtended here, in place of the plain handler
+            // the sandbox's TrafficVehicleHandlerExtended, in place of the plain handler
             Obj(BasicDefines.TRAFFIC_VEHICLES_HANDLER_NAME, traffic).AddComponent<RALNEVAN.SMS.TrafficVehicleHandlerExtended>();
 
             Transform prefabs = Obj("TrafficPrefabs", traffic, false).transform;
