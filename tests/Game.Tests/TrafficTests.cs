@@ -97,16 +97,16 @@ namespace Game.Tests
         {
             Play.FirstRun("xvr5");
             Play.Do("wait 2");
-            Transform thing = Play.Find(blocker).transform;
-            Vector3 home = thing.position;
-            thing.position = new Vector3(115, height, -10);
+            Transform obstacle = Play.Find(blocker).transform;
+            Vector3 home = obstacle.position;
+            obstacle.position = new Vector3(115, height, -10);
             CarTrafficVehicle car = Vehicles("TrafficCar").Single(c => Mathf.Abs(c.transform.position.x - 115) < 2 && c.transform.position.z > 0);
             var speeds = new List<float>();
             Assert.True(Until(() => { speeds.Add(car.actualImpostorSpeed); return car.actualImpostorSpeed == 0; }, 2));
             Assert.Contains(speeds, s => s > 0 && s < 12);
-            Assert.InRange(car.transform.position.z - thing.position.z, 3, 9);
+            Assert.InRange(car.transform.position.z - obstacle.position.z, 3, 9);
 
-            thing.position = home;
+            obstacle.position = home;
             Vector3 stopped = car.transform.position;
             Play.Do("wait 0.9");
             Assert.Equal(stopped, car.transform.position);
