@@ -71,7 +71,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 			
 		}
 
-		virtual public void ResetMissingScriptsFinderVariables ()
+		virtual public void Reset ()
 		{
 			
 		}

@@ -80,7 +80,7 @@ namespace RALNEVAN.OneClickWeaponCreator {
 				GetComponent<Rigidbody>().velocity = 90f * forward;	//we want fast bullets
 				transform.rotation = rotation;	//we need rotation to be the same as the rotation used for the ray (instead of used the same rotation as the gun launch zone)
 				transform.forward = t.forward;	//we need ot be the same forward as the launch zone in order to throw grenades
-				GetComponent<TrailRenderer>().ResetMissingScriptsFinderVariables(this);
+				GetComponent<TrailRenderer>().Reset(this);
 				timeBeforeShowing = 0;
 				if (Weapon_Bullet)
 					Weapon_Bullet.gameObject.GetComponent<Renderer>().enabled = false;	//everytime that we shoot we have to hide the bullet, so if the first frame was visible, since the second won't, we are ok

@@ -10,7 +10,7 @@ namespace RALNEVAN.OneClickWeaponCreator
 {
 	public static class TrailRendererExtensions
 	{
-	    public static void ResetMissingScriptsFinderVariables (this  TrailRenderer trail, MonoBehaviour instance) 
+	    public static void Reset (this  TrailRenderer trail, MonoBehaviour instance) 
 		{
 			instance.StartCoroutine( ResetTrail(trail));
 		}

@@ -40,9 +40,9 @@ namespace RALNEVAN.RFPSMP2
             }
         }
 
-        public override void ResetMissingScriptsFinderVariables()
+        public override void Reset()
         {
-            base.ResetMissingScriptsFinderVariables();
+            base.Reset();
             selected = false;
         }
 

@@ -121,7 +121,7 @@ namespace RALNEVAN.RFPSMP2
 		{
 			if(actualDetailLevelButton)
 			{
-				actualDetailLevelButton.ResetMissingScriptsFinderVariables();
+				actualDetailLevelButton.Reset();
 			}
 			
 			actualDetailLevelButton = button as Button3D; 
@@ -135,7 +135,7 @@ namespace RALNEVAN.RFPSMP2
 		{
 			if(actualSelectedSceneButton)
 			{
-				actualSelectedSceneButton.ResetMissingScriptsFinderVariables();
+				actualSelectedSceneButton.Reset();
 			}
 			
 			actualSelectedSceneButton = button as Button3D; 
@@ -149,7 +149,7 @@ namespace RALNEVAN.RFPSMP2
 		{
 			if(actualDifficulySceneButton)
 			{
-				actualDifficulySceneButton.ResetMissingScriptsFinderVariables();
+				actualDifficulySceneButton.Reset();
 			}
 			
 			actualDifficulySceneButton = button as Button3D; 
