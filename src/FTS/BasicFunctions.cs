@@ -5,9 +5,9 @@ namespace RALNEVAN.FTS
     {
         public static GenericTrafficVehicle GetParentTrafficGenericVehicle(Transform t)
         {
-            for (Transform t2 = t; t2 != null; t2 = t2.parent)
+            for (Transform actualTransform = t; actualTransform != null; actualTransform = actualTransform.parent)
             {
-                GenericTrafficVehicle actualGTV = t2.gameObject.GetComponent<GenericTrafficVehicle>();
+                GenericTrafficVehicle actualGTV = actualTransform.gameObject.GetComponent<GenericTrafficVehicle>();
                 if(actualGTV)
                 {
                     return actualGTV;
@@ -19,9 +19,9 @@ namespace RALNEVAN.FTS
 
         public static TrafficVehiclePathPoint GetParentTrafficVehiclePathPoint(Transform t)
         {
-            for (Transform t2 = t; t2 != null; t2 = t2.parent)
+            for (Transform actualTransform = t; actualTransform != null; actualTransform = actualTransform.parent)
             {
-                TrafficVehiclePathPoint actualTVPP = t2.gameObject.GetComponent<TrafficVehiclePathPoint>();
+                TrafficVehiclePathPoint actualTVPP = actualTransform.gameObject.GetComponent<TrafficVehiclePathPoint>();
                 if(actualTVPP)
                 {
                     return actualTVPP;
@@ -33,9 +33,9 @@ namespace RALNEVAN.FTS
 
         public static TrafficVehiclePath GetParentTrafficVehiclePath(Transform t)
         {
-            for (Transform t2 = t; t2 != null; t2 = t2.parent)
+            for (Transform actualTransform = t; actualTransform != null; actualTransform = actualTransform.parent)
             {
-                TrafficVehiclePath actualTVP = t2.gameObject.GetComponent<TrafficVehiclePath>();
+                TrafficVehiclePath actualTVP = actualTransform.gameObject.GetComponent<TrafficVehiclePath>();
                 if (actualTVP)
                 {
                     return actualTVP;
